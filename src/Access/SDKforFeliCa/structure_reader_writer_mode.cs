@@ -1,0 +1,27 @@
+using System;
+using System.Runtime.InteropServices;
+//c#のStructは構造体
+// よってここでC#で見慣れたクラスの定義を書いたとしても、それは構造体になるので注意すること！
+namespace FeliCaProxyService.Access.SDKforFeliCa
+{
+	// ☆注意☆
+	// この構造体の定義 を .NET C# で行うのは 難しいので、
+	// [DllImport("felica.dll")] の 関数定義内で 引数を ref IntPtr としている
+	// パラメーターの指定方法はデバック等から、なんとなく感覚で扱うようにすること！
+
+	// 構造体の各フィールドが IntPtr 型と定義されているのは、
+	// C++側で ポインタで 定義されているので C#にとってアンマネージドな内容
+	// → よって、C#側で型を直接宣言できない→ IntPtr にしている     
+	[StructLayout( LayoutKind.Sequential, Pack = 8, CharSet = CharSet.Ansi )]
+	public struct structure_reader_writer_mode
+	{
+		// Win32 only
+		// UNIX ではポートにアクセスする為に ドライバをインストールする必要がある
+		// また、Root 権限で アプリケーション を起動する必要がある
+		public IntPtr port_name;			// ポート名（Unicodeで格納される）
+		public uint baud_rate;				// ボーレート
+		public byte encryption_mode;		// 暗号送受信モード
+		public IntPtr kar;					// Karの文字列（Unicodeで格納される）
+		public IntPtr kbr;					// Kbrの文字列（Unicodeで格納される）
+	}
+}

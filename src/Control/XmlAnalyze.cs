@@ -1,0 +1,16 @@
+using System;
+using System.Xml.Serialization;
+
+namespace FeliCaProxyService.Xml
+{
+    class XmlAnalyze
+    {
+        public XmlAnalyze()
+        {
+        }
+
+        public XmlAnalyze(String xmlString)
+        {
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace FeliCaProxyService.Control
+{
+    class MobileFeliCaMailTo
+    {
+        public static string ExecuteCommand(string xmlRequestString)
+        {
+            return "";
+        }
+    }
+}

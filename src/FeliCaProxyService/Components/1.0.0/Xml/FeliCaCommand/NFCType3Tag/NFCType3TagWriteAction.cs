@@ -1,0 +1,102 @@
+using System.Collections.Generic;
+using System.Xml.Serialization;
+using FeliCaProxyService.Access.SDKforFeliCa;
+
+namespace FeliCaProxyService.Xml.FeliCaCommand.NFCType3Tag
+{
+    [XmlRoot("action")]
+    public class NFCType3TagWriteRequestAction
+    {
+        [XmlAttribute("function_name")]
+        public string function_name = "nfc_type3_tag_write";
+
+        [XmlElement("parameters")]
+        public NFCType3TagWriteActionParameters parameters = new NFCType3TagWriteActionParameters();
+    }
+
+    public class NFCType3TagWriteActionParameters
+    {
+        [XmlElement("system_code")]
+        public string system_code = "";
+
+        [XmlElement("time_slot")]
+        public string time_slot = "";
+
+        [XmlElement("number_of_services")]
+        public string number_of_services = "";
+
+        [XmlElement("service_code_list")]
+        public string service_code_list = "";
+
+        [XmlElement("number_of_blocks")]
+        public string number_of_blocks = "";
+
+        [XmlElement("block_list")]
+        public string block_list = "";
+
+        [XmlElement("block_data")]
+        public string block_data = "";
+
+        [XmlElement("actual_block_data_size")]
+        public string actual_block_data_size = "";
+    }
+
+    [XmlRoot("action")]
+    public class NFCType3TagWriteResponseAction
+    {
+        [XmlAttribute("function_name")]
+        public string function_name = "nfc_type3_tag_write";
+
+        [XmlAttribute("status")]
+        public string status = "true";
+
+        [XmlElement("responses")]
+        public NFCType3TagWriteResponseParameters responses = new NFCType3TagWriteResponseParameters();
+    }
+
+    public class NFCType3TagWriteResponseParameters
+    {
+        // System Code
+        [XmlElement("system_code")]
+        public string system_code = "";
+
+        // Time Slot
+        [XmlElement("time_slot")]
+        public string time_slot = "";
+
+        // Number of Services
+        [XmlElement("number_of_services")]
+        public string number_of_services = "";
+
+        // Service Code List
+        [XmlElement("service_code_list")]
+        public string service_code_list = "";
+
+        // Number of Blocks
+        [XmlElement("number_of_blocks")]
+        public string number_of_blocks = "";
+
+        // Block List
+        [XmlElement("block_list")]
+        public string block_list = "";
+
+        // Block Data
+        [XmlElement("block_data")]
+        public string block_data = "";
+
+        // IDm
+        [XmlElement("card_idm")]
+        public string card_idm = "";
+
+        // PMm
+        [XmlElement("card_pmm")]
+        public string card_pmm = "";
+
+        // Status Flag
+        [XmlElement("status_flag")]
+        public string status_flag = "0,0";
+
+        [XmlElement("error_code")]
+        public string error_code = "0,0,0";
+    }
+}

@@ -1,0 +1,37 @@
+using System;
+
+using FeliCaProxyService.Utils;
+using FeliCaProxyService.Access.SDKforFeliCa;
+using FeliCaProxyService.Xml.FeliCaCommand.Commands;
+
+namespace FeliCaProxyService.Control
+{
+    class GetVersionInformation
+    {
+        public static string ExecuteCommand(string xmlRequestString)
+        {
+            FeliCaGetVersionInformationRequestAction requestAction = (FeliCaGetVersionInformationRequestAction)Utils.Xml.DeserializeFromXml(typeof(FeliCaGetVersionInformationRequestAction), xmlRequestString);
+            FeliCaApi api = FeliCaApi.GetInstance();
+            byte[] version;
+
+            version = new byte[255];
+            bool ret = api.GetVersionInformation(ref version);
+            FeliCaGetVersionInformationReponseAction reponseAction = new FeliCaGetVersionInformationReponseAction();
+            if (ret)
+            {
+                reponseAction.responses.version_information = Utils.Byte.Byte2ShiftJIS(version);
+                reponseAction.status = "true";
+            }
+            else
+            {
+                reponseAction.status = "false";
+                reponseAction.responses.error_code = string.Format("{0},{1},{2}",
+                                                        api.felicaError[0], api.rwError[0], "0");
+            }
+            string xmlResponseString = Utils.Xml.SerializeFromXml(typeof(FeliCaGetVersionInformationReponseAction), reponseAction);
+            xmlResponseString = Utils.Xml.RemoveXmlDeclaration(xmlResponseString);
+            xmlResponseString = Utils.Xml.RemoveXmlScheme(xmlResponseString);
+            return (xmlResponseString + "\n");
+        }
+    }
+}

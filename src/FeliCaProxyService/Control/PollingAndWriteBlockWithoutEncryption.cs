@@ -1,0 +1,100 @@
+using System;
+
+using FeliCaProxyService.Utils;
+using FeliCaProxyService.Access.SDKforFeliCa;
+using FeliCaProxyService.Xml.FeliCaCommand.Commands;
+
+namespace FeliCaProxyService.Control
+{
+    class PollingAndWriteBlockWithoutEncryption
+    {
+        public static string ExecuteCommand(string xmlRequestString)
+        {
+            FeliCaPollingAndWriteBlockWithoutEncryptionRequestAction requestAction = (FeliCaPollingAndWriteBlockWithoutEncryptionRequestAction)Utils.Xml.DeserializeFromXml(typeof(FeliCaPollingAndWriteBlockWithoutEncryptionRequestAction), xmlRequestString);
+            FeliCaApi api = FeliCaApi.GetInstance();
+            structure_polling structIN = new structure_polling();
+            structure_card_information structID = new structure_card_information();
+            input_structure_write_block_without_encryption inputStruct = new input_structure_write_block_without_encryption();
+            output_structure_write_block_without_encryption outputStruct = new output_structure_write_block_without_encryption();
+
+            byte number_of_blocks = byte.Parse(requestAction.parameters.number_of_blocks);
+            byte number_of_services = byte.Parse(requestAction.parameters.number_of_services);
+
+            // 本来なら4バイトずつコピーしなければならないが2バイトずつとしている
+            Type serviceCodeListType = typeof(UInt16);
+            int serviceCodeListLength = requestAction.parameters.service_code_list.Length;
+            if (number_of_services * 2 * 2 != serviceCodeListLength)
+            {
+                serviceCodeListType = typeof(UInt64);
+            }
+
+            using (IntPtrMemory system_codePtr = new IntPtrMemory(typeof(byte), 2))
+            using (IntPtrMemory card_idmPtr = new IntPtrMemory(typeof(byte), 8))
+            using (IntPtrMemory card_pmmPtr = new IntPtrMemory(typeof(byte), 8))
+            using (IntPtrMemory check_card_idmPtr = new IntPtrMemory(typeof(byte), 8))
+            using (IntPtrMemory service_code_listPtr = new IntPtrMemory(serviceCodeListType, number_of_services))
+            using (IntPtrMemory block_listPtr = new IntPtrMemory(typeof(byte), requestAction.parameters.block_list.Length / 2))
+            using (IntPtrMemory status_flag_1Ptr = new IntPtrMemory(typeof(byte), 1))
+            using (IntPtrMemory status_flag_2Ptr = new IntPtrMemory(typeof(byte), 1))
+            using (IntPtrMemory block_data_lengthPtr = new IntPtrMemory(typeof(byte), 1))
+            using (IntPtrMemory block_dataPtr = new IntPtrMemory(typeof(byte), 16 * number_of_blocks))
+            {
+                system_codePtr.CopyByte(Utils.String.Hex2Bytes(requestAction.parameters.system_code));
+                structIN.system_code = system_codePtr.Ptr;
+                structIN.time_slot = byte.Parse(requestAction.parameters.time_slot);
+                structID.card_idm = card_idmPtr.Ptr;
+                structID.card_pmm = card_pmmPtr.Ptr;
+
+                if (requestAction.parameters.check_card_idm.Length == 0)
+                {
+                    inputStruct.card_idm = check_card_idmPtr.Ptr;
+                }
+                else
+                {
+                    check_card_idmPtr.CopyByte(Utils.String.Hex2Bytes(requestAction.parameters.check_card_idm));
+                    inputStruct.card_idm = check_card_idmPtr.Ptr;
+                }
+
+                inputStruct.number_of_services = number_of_services;
+                service_code_listPtr.CopyByte(Utils.String.Hex2Bytes(requestAction.parameters.service_code_list));
+                inputStruct.service_code_list = service_code_listPtr.Ptr;
+                inputStruct.number_of_blocks = number_of_blocks;
+                block_listPtr.CopyByte(Utils.String.Hex2Bytes(requestAction.parameters.block_list));
+                inputStruct.block_list = block_listPtr.Ptr;
+                block_dataPtr.CopyByte(Utils.String.Hex2Bytes(requestAction.parameters.block_data));
+                inputStruct.block_data = block_dataPtr.Ptr;
+                outputStruct.status_flag_1 = status_flag_1Ptr.Ptr;
+                outputStruct.status_flag_2 = status_flag_2Ptr.Ptr;
+
+                bool ret = api.PollingAndWriteBlockWithoutEncryption(ref structIN, ref inputStruct, ref structID, ref outputStruct);
+                FeliCaPollingAndWriteBlockWithoutEncryptionResponseAction reponseAction = new FeliCaPollingAndWriteBlockWithoutEncryptionResponseAction();
+                if (ret)
+                {
+                    reponseAction.status = "true";
+                    reponseAction.responses.card_idm = Utils.Byte.Byte2String(card_idmPtr.GetByte(8));
+                    reponseAction.responses.card_pmm = Utils.Byte.Byte2String(card_pmmPtr.GetByte(8));
+                    reponseAction.responses.block_data = Utils.Byte.Byte2String(block_dataPtr.GetByte(block_data_lengthPtr.GetByte(1)[0]));
+                    reponseAction.responses.status_flag = string.Format("{0},{1}",
+                                                            status_flag_1Ptr.GetByte(1)[0], status_flag_2Ptr.GetByte(1)[0]);
+                }
+                else
+                {
+                    reponseAction.status = "false";
+                    reponseAction.responses.error_code = string.Format("{0},{1},{2}",
+                                                                    api.felicaError[0], api.rwError[0], "0");
+                }
+                reponseAction.responses.system_code = requestAction.parameters.system_code;
+                reponseAction.responses.time_slot = requestAction.parameters.time_slot;
+                reponseAction.responses.check_card_idm = requestAction.parameters.check_card_idm;
+                reponseAction.responses.number_of_services = requestAction.parameters.number_of_services;
+                reponseAction.responses.service_code_list = requestAction.parameters.service_code_list;
+                reponseAction.responses.number_of_blocks = requestAction.parameters.number_of_blocks;
+                reponseAction.responses.block_list = requestAction.parameters.block_list;
+                string xmlResponseString = Utils.Xml.SerializeFromXml(typeof(FeliCaPollingAndWriteBlockWithoutEncryptionResponseAction), reponseAction);
+                xmlResponseString = Utils.Xml.RemoveXmlDeclaration(xmlResponseString);
+                xmlResponseString = Utils.Xml.RemoveXmlScheme(xmlResponseString);
+                return (xmlResponseString + "\n");
+            }
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace FeliCaProxyService.Access.Command
+{
+    class StopAutoPolling
+    {
+        public StopAutoPolling()
+        {
+        }
+    }
+}

@@ -1,0 +1,120 @@
+using System.Xml.Serialization;
+
+namespace FeliCaProxyService.Xml.FeliCaCommand.Commands
+{
+	//<action function_name="polling_and_read_block_without_encryption">
+	[XmlRoot("action")]
+	public class FeliCaPollingAndReadBlockWithoutEncryptionRequestAction
+	{
+		[XmlAttribute("function_name")]
+		public string function_name = "polling_and_read_block_without_encryption";
+
+		//    <parameters>
+		[XmlElement("parameters")]
+		public FeliCaPollingAndReadBlockWithoutEncryptionRequestActionParameters parameters = new FeliCaPollingAndReadBlockWithoutEncryptionRequestActionParameters();
+
+	}
+
+	public class FeliCaPollingAndReadBlockWithoutEncryptionRequestActionParameters
+	{
+		//      <system_code></system_code>
+		[XmlElement("system_code")]
+		public string system_code = "";
+
+		//      <time_slot></time_slot>
+		[XmlElement("time_slot")]
+		public string time_slot = "";
+
+		//      <check_card_idm></check_card_idm>
+		[XmlElement("check_card_idm")]
+		public string check_card_idm = "";
+
+		//      <number_of_services></number_of_services>
+		[XmlElement("number_of_services")]
+		public string number_of_services = "";
+
+		//      <service_code_list></service_code_list>
+		[XmlElement("service_code_list")]
+		public string service_code_list = "";
+
+		//      <number_of_blocks></number_of_blocks>
+		[XmlElement("number_of_blocks")]
+		public string number_of_blocks = "";
+
+		//      <block_list></block_list>
+		[XmlElement("block_list")]
+		public string block_list = "";
+		//    </parameters>
+	}
+	//<action function_name="polling_and_read_block_without_encryption" status="">
+	[XmlRoot("action")]
+	public class FeliCaPollingAndReadBlockWithoutEncryptionResponseAction
+	{
+		[XmlAttribute("function_name")]
+		public string function_name = "polling_and_read_block_without_encryption";
+
+		[XmlAttribute("status")]
+		public string status = "true";
+
+		//    <responses>
+		[XmlElement("responses")]
+		public FeliCaPollingAndReadBlockWithoutEncryptionResponseParameters responses = new FeliCaPollingAndReadBlockWithoutEncryptionResponseParameters();
+
+	}
+
+	public class FeliCaPollingAndReadBlockWithoutEncryptionResponseParameters
+	{
+		//      <system_code></system_code>
+		[XmlElement("system_code")]
+		public string system_code = "";
+
+		//      <time_slot></time_slot>
+		[XmlElement("time_slot")]
+		public string time_slot = "";
+
+		//      <check_card_idm></check_card_idm>
+		[XmlElement("check_card_idm")]
+		public string check_card_idm = "";
+
+		//      <number_of_services></number_of_services>
+		[XmlElement("number_of_services")]
+		public string number_of_services = "";
+
+		//      <service_code_list></service_code_list>
+		[XmlElement("service_code_list")]
+		public string service_code_list = "";
+
+		//      <number_of_blocks></number_of_blocks>
+		[XmlElement("number_of_blocks")]
+		public string number_of_blocks = "";
+
+		//      <block_list></block_list>
+		[XmlElement("block_list")]
+		public string block_list = "";
+
+		//      <card_idm>カードIDｍ</card_idm>
+		[XmlElement("card_idm")]
+		public string card_idm = "";
+
+		//      <card_pmm>カードPMm</card_pmm>
+		[XmlElement("card_pmm")]
+		public string card_pmm = "";
+
+		//      <status_flag>ステータスフラグ1,2</status_flag>
+		[XmlElement("status_flag")]
+		public string status_flag = "";
+
+		//      <result_number_of_blocks>読み出し成功ブロック数</result_number_of_blocks>
+		[XmlElement("result_number_of_blocks")]
+		public string result_number_of_blocks = "";
+
+		//      <block_data>ブロックデータ</block_data>
+		[XmlElement("block_data")]
+		public string block_data = "";
+
+		//      <error_code>[status_flag1の値],[FeliCaライブラリユーザ固有のエラーコード],[Pusoriエラー]</error_code>
+		[XmlElement("error_code")]
+		public string error_code = "0,0,0";
+		//    </responses>
+	}
+}
