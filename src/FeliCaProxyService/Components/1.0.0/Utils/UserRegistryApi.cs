@@ -15,7 +15,7 @@ namespace FeliCaProxyService.Utils
                 string accName = UserRegistryApi.logonUser ();
                 
                 // SID取得処理用変数
-                Byte[] sid = null;
+                byte[] sid = null;
                 uint sidLenght  = 0;
                 StringBuilder refDomain = new StringBuilder();
                 uint refDomainLenght = (uint)refDomain.Capacity;
@@ -29,7 +29,7 @@ namespace FeliCaProxyService.Utils
                     // ERROR_INSUFFICIENT_BUFFER または ERROR_INVALID_FLAGS
                     if (nRtn == 122 || nRtn == 1004) 
                     {
-                        sid = new Byte[sidLenght];
+                        sid = new byte[sidLenght];
                         refDomain.EnsureCapacity((int)refDomainLenght);
                         nRtn = 0;
                         if (!Win32.LookupAccountName(null, accName, sid, ref sidLenght, refDomain, ref refDomainLenght, out peUse)) {
