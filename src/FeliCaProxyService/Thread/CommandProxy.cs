@@ -4,9 +4,11 @@ using System.Net.Sockets;
 using System.Text;
 using System.Xml;
 using FeliCaProxyService.Control;
+using FeliCaProxyService.Status;
 using FeliCaProxyService.Utils;
 using FeliCaProxyService.Xml;
 using FeliCaProxyService.Xml.Domain;
+using FeliCaProxyService.Xml.FeliCaCommand.Commands;
 
 namespace FeliCaProxyService.Thread
 {
@@ -17,6 +19,11 @@ namespace FeliCaProxyService.Thread
         private uint portNumber;
         private Security security = new Security();
         private Authentication authentication;
+        private FeliCaCommand felicaCommand = new FeliCaCommand();
+        private MobileFeliCaCommand mobileFeliCaCommand = new MobileFeliCaCommand();
+        private NFCType3TagCommand nfcType3TagCommand = new NFCType3TagCommand();
+        private string owner;
+        private string target = "";
         private object sendLock = new object();
 
         public CommandProxy(TcpClient client, uint port)
@@ -26,13 +33,14 @@ namespace FeliCaProxyService.Thread
             stream = client.GetStream();
             authentication = new Authentication(ref security);
 
-            string owner = client.Client.RemoteEndPoint.ToString();
+            owner = client.Client.RemoteEndPoint.ToString();
             long handle = client.Client.Handle.ToInt64();
-            foreach (ControlBase control in new ControlBase[] { security, authentication })
+            foreach (ControlBase control in new ControlBase[] { security, authentication, felicaCommand, mobileFeliCaCommand, nfcType3TagCommand })
             {
                 control.Owner = owner;
                 control.SocketHandle = handle;
             }
+            felicaCommand.FeliCaFind += new FeliCaCommand.OnFeliCaFind(felicaCommand_FeliCaFind);
         }
 
         public override void Run()
@@ -45,6 +53,10 @@ namespace FeliCaProxyService.Thread
                 {
                     if (client.Client.Poll(100000, SelectMode.SelectRead) == false)
                     {
+                        if (TransactionLock.GetInstance().IsUnlockTimeout(owner))
+                        {
+                            TransactionLock.GetInstance().Unlock(owner);
+                        }
                         continue;
                     }
                     int length = stream.Read(buffer, 0, buffer.Length);
@@ -71,6 +83,9 @@ namespace FeliCaProxyService.Thread
             }
             finally
             {
+                felicaCommand.Dispose();
+                mobileFeliCaCommand.Dispose();
+                nfcType3TagCommand.Dispose();
                 authentication.Dispose();
                 security.Dispose();
                 client.Close();
@@ -87,6 +102,7 @@ namespace FeliCaProxyService.Thread
 
             XmlHeader header = (XmlHeader)Utils.Xml.DeserializeFromXml(typeof(XmlHeader), request);
             string functionName = header.action.function_name;
+            target = header.target;
             string response;
             try
             {
@@ -102,7 +118,18 @@ namespace FeliCaProxyService.Thread
                 XmlDocument document = new XmlDocument();
                 document.LoadXml(request);
                 string action = document.DocumentElement.SelectSingleNode("action").OuterXml;
-                response = FeliCaProxyXmlException.GetFeliCaProxyErrorXml(functionName, "false", "999004");
+                if (functionName.StartsWith("mobile_felica_"))
+                {
+                    response = mobileFeliCaCommand.Run(action);
+                }
+                else if (functionName == "nfc_type3_tag_read" || functionName == "nfc_type3_tag_write")
+                {
+                    response = nfcType3TagCommand.Run(action);
+                }
+                else
+                {
+                    response = felicaCommand.Run(action);
+                }
             }
             catch (FeliCaProxyServiceException eFeliCaProxyServiceException)
             {
@@ -118,6 +145,35 @@ namespace FeliCaProxyService.Thread
             responseXml.AddElement(action);
             responseXml.Close();
             return responseXml.ReturnXmlString;
+        }
+
+        private void felicaCommand_FeliCaFind(object sender, EventArgs e)
+        {
+            AutoPollingStatus status = (AutoPollingStatus)sender;
+            object action = new AutoPollingErrorResponseAction();
+            if (status.Status == "card_find")
+            {
+                AutoPollingFindResponseAction find = new AutoPollingFindResponseAction();
+                find.responses.system_code = status.SystemCode;
+                find.responses.idm = status.CardIDm;
+                find.responses.pmm = status.CardPMm;
+                action = find;
+            }
+            else if (status.Status == "card_lost")
+            {
+                action = new AutoPollingLostResponseAction();
+            }
+            string response = Utils.Xml.SerializeFromXml(action.GetType(), action);
+            response = Utils.Xml.RemoveXmlDeclaration(response);
+            response = Utils.Xml.RemoveXmlScheme(response);
+            try
+            {
+                Send(Envelope(target, response + "\n"));
+            }
+            catch (System.Exception eSystemException)
+            {
+                Console.WriteLine("CommandProxy : FeliCaFind " + eSystemException.Message);
+            }
         }
 
         private void Send(string response)
