@@ -68,7 +68,7 @@ namespace FeliCaProxyService.Control
 				new FeliCaFunction("rw_activate2", RwActivate2.ExecuteCommand),
 		};
 
-		private AsyncPolling asyncPolling = AsyncPolling.GetInstance();
+		private AsyncPollingThread asyncPolling = AsyncPollingThread.GetInstance();
 
 		private string searchSystemCode = "";
 
@@ -362,8 +362,8 @@ namespace FeliCaProxyService.Control
 
 			resXML.status = result ? "true" : "false";
 
-			resXML.responses.lock_timeout = string.Format("{0}", Pasori.GetInstance().LockTimeout);
-			resXML.responses.unlock_timeout = string.Format("{0}", Pasori.GetInstance().UnlockTimeout);
+			resXML.responses.lock_timeout = string.Format("{0}", Utils.TransactionLock.GetInstance().LockTimeout);
+			resXML.responses.unlock_timeout = string.Format("{0}", Utils.TransactionLock.GetInstance().UnlockTimeout);
 			if (result)
 			{
 				resXML.responses.error_code = "0,0,0";
