@@ -38,9 +38,11 @@ namespace FeliCaProxyService.Tests
         {
             using (Client client = new Client(service))
             {
-                XElement reply = client.Request("get_version_information", "<parameters />");
-                Assert.Equal("false", reply.Attribute("status").Value);
+                XElement reply = client.Call("set_retry_count", "<retry_count>9</retry_count>");
+                Assert.Equal("false", Client.Status(reply));
                 Assert.Equal("0,0,999206", Client.ErrorCode(reply));
+                client.Authenticate();
+                Assert.NotEqual("9", Client.Value(client.Call("get_retry_count"), "retry_count"));
             }
         }
 

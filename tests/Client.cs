@@ -40,6 +40,15 @@ namespace FeliCaProxyService.Tests
             return Encoding.UTF8.GetString(message.ToArray());
         }
 
+        // An authenticated client with the reader open.
+        public static Client Opened(ServiceFixture service)
+        {
+            Client client = new Client(service);
+            client.Authenticate();
+            Assert.Equal("true", client.Request("open_reader_writer_auto", "<parameters />").Attribute("status").Value);
+            return client;
+        }
+
         // Sends one request and gives back the reply's <action> element.
         public XElement Request(string function, string parameters = "")
         {
@@ -47,9 +56,19 @@ namespace FeliCaProxyService.Tests
             return XDocument.Parse(Receive()).Root.Element("action");
         }
 
+        public XElement Call(string function, string parameters = "")
+        {
+            return Request(function, "<parameters>" + parameters + "</parameters>");
+        }
+
         public static string Value(XElement action, string name)
         {
             return action.Descendants(name).Single().Value;
+        }
+
+        public static string Status(XElement action)
+        {
+            return action.Attribute("status").Value;
         }
 
         public static string ErrorCode(XElement action)
