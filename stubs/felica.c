@@ -238,10 +238,16 @@ static int has(card_t *k, unsigned int s)
     return 0;
 }
 
+/* Data services (attributes 08-17) with the same service number share their blocks; others keep their own. */
+static unsigned int area(unsigned int s)
+{
+    return (s & 0x3F) >= 0x08 && (s & 0x3F) <= 0x17 ? s >> 6 : s | 0x10000;
+}
+
 static int isblock(const char *ln, unsigned int s, unsigned int *bs, int *bn, int *off)
 {
     char kw[16];
-    return sscanf(ln, "%15s %x %d %n", kw, bs, bn, off) >= 3 && !strcmp(kw, "block") && (*bs & 0xFFFF) >> 6 == s >> 6;
+    return sscanf(ln, "%15s %x %d %n", kw, bs, bn, off) >= 3 && !strcmp(kw, "block") && area(*bs & 0xFFFF) == area(s);
 }
 
 static int count(card_t *k, unsigned int s)

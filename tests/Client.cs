@@ -49,6 +49,17 @@ namespace FeliCaProxyService.Tests
             return client;
         }
 
+        // Whether a message arrives within the given time.
+        public bool Pending(int milliseconds)
+        {
+            return tcp.Client.Poll(milliseconds * 1000, SelectMode.SelectRead);
+        }
+
+        public XElement ReceiveAction()
+        {
+            return XDocument.Parse(Receive()).Root.Element("action");
+        }
+
         // Sends one request and gives back the reply's <action> element.
         public XElement Request(string function, string parameters = "")
         {
