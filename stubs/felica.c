@@ -680,16 +680,6 @@ u8 dispose_library(void)
     return ok();
 }
 
-u8 rw_initialize_library(void)
-{
-    return initialize_library();
-}
-
-u8 rw_dispose_library(void)
-{
-    return dispose_library();
-}
-
 static u8 text(char *out, const char *s)
 {
     if (!ready(0))
@@ -751,12 +741,6 @@ u8 get_last_error_types(int *f, int *r)
     return 1;
 }
 
-u8 rw_get_last_error_type(int *e)
-{
-    *e = lastr;
-    return 1;
-}
-
 static void errlist(struct all_errors *a, const int *list)
 {
     if (a && a->number)
@@ -782,13 +766,6 @@ u8 get_error_types_list(struct all_errors *f, struct all_errors *r)
     return 1;
 }
 
-u8 rw_get_error_type_list(u8 *n, int *all)
-{
-    *n = nerr;
-    memcpy(all, rlist, nerr * sizeof(int));
-    return 1;
-}
-
 u8 clear_error_type_list(void)
 {
     nerr = 0;
@@ -796,11 +773,6 @@ u8 clear_error_type_list(void)
 }
 
 u8 clear_error_types_list(void)
-{
-    return clear_error_type_list();
-}
-
-u8 rw_clear_error_type_list(void)
 {
     return clear_error_type_list();
 }
@@ -1021,11 +993,6 @@ u8 polling_and_request_system_code(struct polling *pl, struct in_system *in, str
         return 0;
     }
     return request_system_code(in->card_idm, &out->number_of_system_codes, out->system_code_list);
-}
-
-u8 rw_request_system_code(const u8 *idm, u8 *n, u8 *list)
-{
-    return ready(1) ? request_system_code(idm, n, list) : 0;
 }
 
 u8 rw_request_response(const u8 *idm, u8 *mode)

@@ -1,6 +1,7 @@
 using System;
 using FeliCaProxyService.Access.SDKforFeliCa;
 using FeliCaProxyService.Status;
+using FeliCaProxyService.Utils;
 
 namespace FeliCaProxyService.Thread
 {
@@ -57,27 +58,34 @@ namespace FeliCaProxyService.Thread
                 return;
             }
 
-            FeliCaApi api = FeliCaApi.GetInstance();
-            if (api.IsRwOpen() == false)
+            try
             {
-                api.OpenReaderWriterAuto();
-            }
+                FeliCaApi api = FeliCaApi.GetInstance();
+                if (api.IsRwOpen() == false)
+                {
+                    api.OpenReaderWriterAuto();
+                }
 
-            AutoPollingStatus status;
-            if (api.IsRwOpen() == false)
-            {
-                status = new AutoPollingStatus("rw_not_active");
+                AutoPollingStatus status;
+                if (api.IsRwOpen() == false)
+                {
+                    status = new AutoPollingStatus("rw_not_active");
+                }
+                else if (api.RwPolling(new byte[] { 0xFF, 0xFF }, 0))
+                {
+                    status = new AutoPollingStatus("card_find", "FFFF",
+                        Utils.Byte.Byte2String(api.CardIDm), Utils.Byte.Byte2String(api.CardPMm));
+                }
+                else
+                {
+                    status = new AutoPollingStatus("card_lost");
+                }
+                handler(status, EventArgs.Empty);
             }
-            else if (api.RwPolling(new byte[] { 0xFF, 0xFF }, 0))
+            catch (FeliCaProxyServiceException eFeliCaProxyServiceException)
             {
-                status = new AutoPollingStatus("card_find", "FFFF",
-                    Utils.Byte.Byte2String(api.CardIDm), Utils.Byte.Byte2String(api.CardPMm));
+                Console.WriteLine("AsyncPollingThread : RunJob() " + eFeliCaProxyServiceException.Message);
             }
-            else
-            {
-                status = new AutoPollingStatus("card_lost");
-            }
-            handler(status, EventArgs.Empty);
             System.Threading.Thread.Sleep(300);
         }
     }
