@@ -66,5 +66,18 @@ namespace FeliCaProxyService.Tests
                 Assert.Equal(Client.Url, client.Authenticate());
             }
         }
+
+        [Fact]
+        public void ConnectionsOneAfterAnotherAreAllServed()
+        {
+            for (int i = 0; i < 300; i++)
+            {
+                using (Client client = new Client(service))
+                {
+                    client.Authenticate();
+                    Assert.Equal("true", Client.Status(client.Call("get_time_out")));
+                }
+            }
+        }
     }
 }

@@ -34,11 +34,11 @@ namespace FeliCaProxyService.Thread
 
         public void Start()
         {
+            ExitFlag = false;
             if (thread != null && thread.IsAlive)
             {
                 return;
             }
-            ExitFlag = false;
             thread = new System.Threading.Thread(new System.Threading.ThreadStart(Run));
             thread.IsBackground = true;
             thread.Start();

@@ -98,11 +98,12 @@ namespace FeliCaProxyService.Thread
             base.Stop();
         }
 
-        private ArrayList myCommandProxyList = new ArrayList();
+        private ArrayList myCommandProxyList = ArrayList.Synchronized(new ArrayList());
 
         /// <summary>
         /// 子スレッドが不要になった場合にそれを消し込む ArrayList
         /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         public void ChildThreadCheck()
         {
             for (int i = 0; i < myCommandProxyList.Count; i++)
