@@ -16,7 +16,6 @@ namespace FeliCaProxyService.Thread
     {
         private TcpClient client;
         private NetworkStream stream;
-        private uint portNumber;
         private Security security = new Security();
         private Authentication authentication;
         private FeliCaCommand felicaCommand = new FeliCaCommand();
@@ -29,7 +28,6 @@ namespace FeliCaProxyService.Thread
         public CommandProxy(TcpClient client, uint port)
         {
             this.client = client;
-            this.portNumber = port;
             stream = client.GetStream();
             authentication = new Authentication(ref security);
 
