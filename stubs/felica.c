@@ -609,8 +609,8 @@ static u8 block_op(const u8 *idm, int ns, const u8 *sl, int nb, const u8 *bl, co
     return ok();
 }
 
-/* Block list for the *_service_* functions: each service but the last gives the blocks the card file
-   has for it (0..max), the last one gives the rest from block 0 on. */
+/* Block list for the *_service_* functions when the caller gives none: each service but the last gives the
+   blocks the card file has for it (0..max), the last one gives the rest from block 0 on. */
 static void autolist(int ns, const u8 *sl, int nb, u8 *bl)
 {
     card_t *k = load();
@@ -1032,11 +1032,11 @@ u8 polling_and_read_service_without_encryption(struct polling *pl, struct in_rea
     {
         return 0;
     }
-    if (in->number_of_blocks <= 15 && in->service_code_list)
+    if (!in->block_list && in->number_of_blocks <= 15 && in->service_code_list)
     {
         autolist(in->number_of_services, in->service_code_list, in->number_of_blocks, bl);
     }
-    return block_op(in->card_idm, in->number_of_services, in->service_code_list, in->number_of_blocks, bl, NULL,
+    return block_op(in->card_idm, in->number_of_services, in->service_code_list, in->number_of_blocks, in->block_list ? in->block_list : bl, NULL,
                     out->status_flag_1, out->status_flag_2, out->result_number_of_blocks, out->block_data);
 }
 
@@ -1074,11 +1074,11 @@ u8 polling_and_write_service_without_encryption(struct polling *pl, struct in_wr
     {
         return 0;
     }
-    if (in->number_of_blocks <= 15 && in->service_code_list)
+    if (!in->block_list && in->number_of_blocks <= 15 && in->service_code_list)
     {
         autolist(in->number_of_services, in->service_code_list, in->number_of_blocks, bl);
     }
-    return block_op(in->card_idm, in->number_of_services, in->service_code_list, in->number_of_blocks, bl,
+    return block_op(in->card_idm, in->number_of_services, in->service_code_list, in->number_of_blocks, in->block_list ? in->block_list : bl,
                     in->block_data, out->status_flag_1, out->status_flag_2, NULL, NULL);
 }
 

@@ -68,6 +68,8 @@ namespace FeliCaProxyService.Tests
         {
             Assert.Equal(Data01, Client.Value(client.Call("polling_and_read_block_without_encryption", Polling + Blocks01), "block_data"));
             Assert.Equal(Data01, Client.Value(client.Call("polling_and_read_service_without_encryption", Polling + Blocks01), "block_data"));
+            string block1 = "<number_of_services>1</number_of_services><service_code_list>0B10</service_code_list><number_of_blocks>1</number_of_blocks><block_list>8001</block_list>";
+            Assert.Equal(Data01.Substring(32), Client.Value(client.Call("polling_and_read_service_without_encryption", Polling + block1), "block_data"));
             Assert.Equal(Data01, Client.Value(client.Call("read_block_without_encryption", "<card_idm>" + IDm + "</card_idm>" + Blocks01), "block_data"));
             Assert.Equal(Data01, Client.Value(client.Call("rw_read_block_without_encryption", "<idm>" + IDm + "</idm>" + Blocks01), "block_data"));
         }
@@ -77,12 +79,12 @@ namespace FeliCaProxyService.Tests
         {
             string a = new string('A', 32), b = new string('B', 32), c = new string('C', 32), d = new string('D', 32);
             Assert.Equal("true", Client.Status(client.Call("write_block_without_encryption", "<card_idm>" + IDm + "</card_idm>" + Write("0910", "8000", a))));
-            Assert.Equal("true", Client.Status(client.Call("polling_and_write_block_without_encryption", Polling + Write("0910", "8001", b))));
+            Assert.Equal(b, Client.Value(client.Call("polling_and_write_block_without_encryption", Polling + Write("0910", "8001", b)), "block_data"));
             Assert.Equal(a + b, Client.Value(client.Call("rw_read_block_without_encryption", "<idm>" + IDm + "</idm>" + Blocks01), "block_data"));
-            Assert.Equal("true", Client.Status(client.Call("polling_and_write_service_without_encryption", Polling + Write("0910", "8000", c))));
-            Assert.Equal("true", Client.Status(client.Call("rw_write_block_without_encryption", "<idm>" + IDm + "</idm>" + Write("0910", "8001", d))));
-            Assert.Equal(c + d, Client.Value(client.Call("read_block_without_encryption", "<card_idm>" + IDm + "</card_idm>" + Blocks01), "block_data"));
-            Assert.Contains("block 1009 1 " + d, File.ReadAllText(service.CardFile));
+            Assert.Equal(c, Client.Value(client.Call("polling_and_write_service_without_encryption", Polling + Write("0910", "8001", c)), "block_data"));
+            Assert.Equal("true", Client.Status(client.Call("rw_write_block_without_encryption", "<idm>" + IDm + "</idm>" + Write("0910", "8000", d))));
+            Assert.Equal(d + c, Client.Value(client.Call("read_block_without_encryption", "<card_idm>" + IDm + "</card_idm>" + Blocks01), "block_data"));
+            Assert.Contains("block 1009 1 " + c, File.ReadAllText(service.CardFile));
         }
 
         [Fact]

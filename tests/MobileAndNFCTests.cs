@@ -82,6 +82,8 @@ namespace FeliCaProxyService.Tests
             XElement read = client.Call("nfc_type3_tag_read", TagBlocks + "<service_code_list>0B00</service_code_list><number_of_blocks>2</number_of_blocks><block_list>80018002</block_list>");
             Assert.Equal("48656C6C6F2C204E4643207461672121" + new string('0', 32), Client.Value(read, "block_data"));
             Assert.Equal("32", Client.Value(read, "actual_block_data_size"));
+            XElement five = client.Call("nfc_type3_tag_read", TagBlocks + "<service_code_list>0B00</service_code_list><number_of_blocks>5</number_of_blocks><block_list>80018002800180028001</block_list>");
+            Assert.Equal("5", Client.Value(five, "result_number_of_blocks"));
         }
 
         [Fact]
@@ -91,6 +93,7 @@ namespace FeliCaProxyService.Tests
             string data = new string('A', 64);
             XElement write = client.Call("nfc_type3_tag_write", TagBlocks + "<service_code_list>0900</service_code_list><number_of_blocks>2</number_of_blocks><block_list>80018002</block_list><block_data>" + data + "</block_data><actual_block_data_size>20</actual_block_data_size>");
             Assert.Equal("true", Client.Status(write));
+            Assert.Equal(data, Client.Value(write, "block_data"));
             XElement read = client.Call("nfc_type3_tag_read", TagBlocks + "<service_code_list>0B00</service_code_list><number_of_blocks>2</number_of_blocks><block_list>80018002</block_list>");
             Assert.Equal(data, Client.Value(read, "block_data"));
             Assert.Equal("20", Client.Value(read, "actual_block_data_size"));

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Xml.Linq;
 using Xunit;
 
@@ -67,15 +68,16 @@ namespace FeliCaProxyService.Tests
                 client.Call("close_reader_writer");
                 Assert.Equal("true", Client.Status(client.Call("clear_error_types_list")));
                 Assert.Equal("false", Client.Status(client.Call("reconnect_reader_writer")));
+                Assert.Equal("false", Client.Status(client.Call("reconnect_reader_writer")));
 
                 Assert.Equal("1029", Client.Value(client.Call("get_last_error_type"), "error_type"));
                 XElement types = client.Call("get_last_error_types");
                 Assert.Equal("1029", Client.Value(types, "felica_error_type"));
                 Assert.Equal("120", Client.Value(types, "rw_error_type"));
-                Assert.Equal("1029", Client.Value(client.Call("get_error_type_list"), "felica_error_type"));
+                Assert.Equal(new[] { "1029", "1029" }, client.Call("get_error_type_list").Descendants("felica_error_type").Select(e => e.Value));
                 XElement list = client.Call("get_error_types_list");
-                Assert.Equal("1029", Client.Value(list, "felica_error_type"));
-                Assert.Equal("120", Client.Value(list, "rw_error_type"));
+                Assert.Equal(new[] { "1029", "1029" }, list.Descendants("felica_error_type").Select(e => e.Value));
+                Assert.Equal(new[] { "120", "120" }, list.Descendants("rw_error_type").Select(e => e.Value));
 
                 Assert.Equal("true", Client.Status(client.Call("clear_error_type_list")));
                 Assert.Equal("0", Client.Value(client.Call("get_error_type_list"), "number_of_felica_error_types"));

@@ -63,6 +63,7 @@ namespace FeliCaProxyService.Control
                     CheckServiceCodeList(NumberOfServices, ServiceCodeList);
                     NumberOfBlocks = (byte)byte.Parse(requestData.parameters.number_of_blocks);
                     byte[] currentBlockList = Utils.String.Hex2Bytes(requestData.parameters.block_list);
+                    int totalNumberOfBlocks = 0;
 
                     responseData.responses.block_data = "";
                     for (int i = 0; i < NumberOfBlocks; i += 4)
@@ -81,6 +82,7 @@ namespace FeliCaProxyService.Control
                             break;
                         }
                         responseData.responses.block_data += Utils.Byte.Byte2String(gData15, (16 * readNumber));
+                        totalNumberOfBlocks += ResultNumberOfBlocks;
                     }
 
                     if (ret == true)
@@ -91,7 +93,7 @@ namespace FeliCaProxyService.Control
                         responseData.responses.card_idm = Utils.Byte.Byte2String(felica.CardIDm);
                         responseData.responses.card_pmm = Utils.Byte.Byte2String(felica.CardPMm);
                         responseData.responses.status_flag = System.String.Format("{0},{1}", StatusFlag1[0], StatusFlat2[0]);
-                        responseData.responses.result_number_of_blocks = System.String.Format("{0}", ResultNumberOfBlocks);
+                        responseData.responses.result_number_of_blocks = System.String.Format("{0}", totalNumberOfBlocks);
                         responseData.responses.actual_block_data_size = System.String.Format("{0}", actualLength);
                     }
                     else

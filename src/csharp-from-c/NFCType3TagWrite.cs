@@ -26,6 +26,7 @@ namespace FeliCaProxyService.Control
             byte[] block_data = new byte[384]; // spec 1 ~ 22 block. reality 1 ~ 24 block.
             uint actual_block_data_size = uint.Parse(request_action.parameters.actual_block_data_size);
             byte[] data_checksum = new byte[16];
+            bool data_checksum_loaded = false;
             byte[] system_code = Utils.String.Hex2Bytes(request_action.parameters.system_code);
             byte time_slot = byte.Parse(request_action.parameters.time_slot);
             status = FromOpenToPolling(system_code, time_slot);
@@ -51,6 +52,7 @@ namespace FeliCaProxyService.Control
                         throw new FeliCaProxyServiceException(999005, "nfc type3 tag illegal checksum.");
                     }
                     Utils.Byte.Copy(ref data_checksum, 0, block_data, 0, 16);
+                    data_checksum_loaded = true;
 
                     // Write block (write only capacity user block)
                     status = WriteUserBlock00(data_checksum, true, actual_block_data_size, IDm, service_code_list, status_1, status_2);
@@ -89,7 +91,7 @@ namespace FeliCaProxyService.Control
                             response_action.responses.card_idm = Utils.Byte.Byte2String(api.CardIDm);
                             response_action.responses.card_pmm = Utils.Byte.Byte2String(api.CardPMm);
                             response_action.responses.status_flag = string.Format("{0},{1}", status_1[0], status_2[0]);
-                            response_action.responses.block_data = Utils.Byte.Byte2String(block_data, (int)actual_block_data_size);
+                            response_action.responses.block_data = request_action.parameters.block_data;
                         }
                         else
                         {
@@ -107,7 +109,10 @@ namespace FeliCaProxyService.Control
                 }
             }
 
-            WriteUserBlock00(data_checksum, false, actual_block_data_size, api.CardIDm, service_code_list, status_1, status_2);
+            if (data_checksum_loaded)
+            {
+                WriteUserBlock00(data_checksum, false, actual_block_data_size, api.CardIDm, service_code_list, status_1, status_2);
+            }
             CloseRw();
 
             string responseString = Utils.Xml.SerializeFromXml(typeof(NFCType3TagWriteResponseAction), response_action);

@@ -34,7 +34,7 @@ namespace FeliCaProxyService.Control
                     }
                     responseAction.status = "true";
                     responseAction.responses.number_of_felica_error_types = string.Format("{0}", number);
-                    responseAction.responses.felica_error_type = string.Join(",", list);
+                    responseAction.responses.felica_error_type = list;
                 }
                 else
                 {

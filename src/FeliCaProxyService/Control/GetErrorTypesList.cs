@@ -46,9 +46,9 @@ namespace FeliCaProxyService.Control
                     }
                     responseAction.status = "true";
                     responseAction.responses.number_of_felica_error_types = string.Format("{0}", felicaNumber);
-                    responseAction.responses.felica_error_type = string.Join(",", felicaList);
+                    responseAction.responses.felica_error_type = felicaList;
                     responseAction.responses.number_of_rw_error_types = string.Format("{0}", rwNumber);
-                    responseAction.responses.rw_error_type = string.Join(",", rwList);
+                    responseAction.responses.rw_error_type = rwList;
                 }
                 else
                 {

@@ -73,7 +73,7 @@ namespace FeliCaProxyService.Control
                     reponseAction.status = "true";
                     reponseAction.responses.card_idm = Utils.Byte.Byte2String(card_idmPtr.GetByte(8));
                     reponseAction.responses.card_pmm = Utils.Byte.Byte2String(card_pmmPtr.GetByte(8));
-                    reponseAction.responses.block_data = Utils.Byte.Byte2String(block_dataPtr.GetByte(block_data_lengthPtr.GetByte(1)[0]));
+                    reponseAction.responses.block_data = Utils.Byte.Byte2String(block_dataPtr.GetByte(16 * number_of_blocks));
                     reponseAction.responses.status_flag = string.Format("{0},{1}",
                                                             status_flag_1Ptr.GetByte(1)[0], status_flag_2Ptr.GetByte(1)[0]);
                 }

@@ -76,7 +76,7 @@ namespace FeliCaProxyService.Thread
         override public void Stop()
         {
             Console.WriteLine(string.Format("強制終了 CommandProxy 数: {0}",myCommandProxyList.Count));
-            foreach (CommandProxy commandProxy in myCommandProxyList)
+            foreach (CommandProxy commandProxy in myCommandProxyList.ToArray())
             {
                 try
                 {

@@ -3,7 +3,7 @@ using System.Xml.Serialization;
 namespace RwProxyService.Xml.RwCommand.Commands
 {
     [XmlRootAttribute("action")]
-    class RwGetLastErrorTypeResonseAction
+    public class RwGetLastErrorTypeResonseAction
     {
         [XmlAttribute("function_name")]
         public string function_name = "rw_get_last_error_type";

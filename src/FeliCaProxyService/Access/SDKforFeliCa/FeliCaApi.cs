@@ -807,7 +807,7 @@ namespace FeliCaProxyService.Access.SDKforFeliCa
             ptr_felica_set_open_shared_mode = Win32.GetProcAddress(handle, "set_open_shared_mode");
             ptr_felica_set_lock_timeout = Win32.GetProcAddress(handle, "set_lock_timeout");
             ptr_felica_get_lock_timeout = Win32.GetProcAddress(handle, "get_lock_timeout");
-            ptr_felica_set_polling_timeout = Win32.GetProcAddress(handle, "set_polling_timeout ");
+            ptr_felica_set_polling_timeout = Win32.GetProcAddress(handle, "set_polling_timeout");
             ptr_felica_get_polling_timeout = Win32.GetProcAddress(handle, "get_polling_timeout");
             ptr_felica_transaction_lock = Win32.GetProcAddress(handle, "transaction_lock");
             ptr_felica_transaction_unlock = Win32.GetProcAddress(handle, "transaction_unlock");
@@ -819,9 +819,9 @@ namespace FeliCaProxyService.Access.SDKforFeliCa
             ptr_felica_rw_stop_plug_and_play_watch = Win32.GetProcAddress(handle, "rw_stop_plug_and_play_watch");
 
             ptr_felica_rw_set_open_shared_mode = Win32.GetProcAddress(handle, "rw_set_open_shared_mode");
-            ptr_felica_rw_set_lock_timeout = Win32.GetProcAddress(handle, "rw_set_lock_timeout ");
+            ptr_felica_rw_set_lock_timeout = Win32.GetProcAddress(handle, "rw_set_lock_timeout");
             ptr_felica_rw_get_lock_timeout = Win32.GetProcAddress(handle, "rw_get_lock_timeout");
-            ptr_felica_rw_set_polling_timeout = Win32.GetProcAddress(handle, "rw_set_polling_timeout ");
+            ptr_felica_rw_set_polling_timeout = Win32.GetProcAddress(handle, "rw_set_polling_timeout");
             ptr_felica_rw_get_polling_timeout = Win32.GetProcAddress(handle, "rw_get_polling_timeout");
             ptr_felica_rw_transaction_lock = Win32.GetProcAddress(handle, "rw_transaction_lock");
             ptr_felica_rw_transaction_ulock = Win32.GetProcAddress(handle, "rw_transaction_ulock");

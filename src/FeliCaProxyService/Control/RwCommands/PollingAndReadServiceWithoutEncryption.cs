@@ -26,6 +26,7 @@ namespace FeliCaProxyService.Control
             using (IntPtrMemory temp_felica_idm2 = new IntPtrMemory(typeof(byte), 8))
             using (IntPtrMemory temp_felica_pmm = new IntPtrMemory(typeof(byte), 8))
             using (IntPtrMemory temp_service_code_list = new IntPtrMemory(type, number_of_services))
+            using (IntPtrMemory temp_block_list = new IntPtrMemory(typeof(byte), feliCaPollingAndReadServiceWithoutEncryptionRequestAction.parameters.block_list.Length / 2))
             using (IntPtrMemory temp_status_flag_1 = new IntPtrMemory(typeof(byte), 1))
             using (IntPtrMemory temp_status_flag_2 = new IntPtrMemory(typeof(byte), 1))
             using (IntPtrMemory temp_result_number_of_blocks = new IntPtrMemory(typeof(byte), 1))
@@ -61,6 +62,8 @@ namespace FeliCaProxyService.Control
                 temp_service_code_list.CopyByte(service_code_list_bytes);
                 inputReadBlockWithoutEncryptionStructure.service_code_list = temp_service_code_list.Ptr;
                 inputReadBlockWithoutEncryptionStructure.number_of_blocks = number_of_blocks;
+                temp_block_list.CopyByte(Utils.String.Hex2Bytes(feliCaPollingAndReadServiceWithoutEncryptionRequestAction.parameters.block_list));
+                inputReadBlockWithoutEncryptionStructure.block_list = temp_block_list.Ptr;
 
                 readBlockWithoutEncryptionStructure.status_flag_1 = temp_status_flag_1.Ptr;
                 readBlockWithoutEncryptionStructure.status_flag_2 = temp_status_flag_2.Ptr;

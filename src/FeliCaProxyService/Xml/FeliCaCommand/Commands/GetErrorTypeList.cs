@@ -45,7 +45,7 @@ namespace FeliCaProxyService.Xml.FeliCaCommand.Commands
         [XmlElement("number_of_felica_error_types")]
         public string number_of_felica_error_types = "";
         [XmlElement("felica_error_type")]
-        public string felica_error_type = "";
+        public string[] felica_error_type = new string[0];
         [XmlElement("error_code")]
         public string error_code = "0,0,0";
     }

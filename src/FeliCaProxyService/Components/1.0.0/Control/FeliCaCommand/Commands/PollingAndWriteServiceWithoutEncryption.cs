@@ -60,6 +60,8 @@ namespace FeliCaProxyService.Control
                 inputStruct.service_code_list = serviceCodeListStructPtr.Ptr;
 
                 inputStruct.number_of_blocks = numberOfBlocks;
+                blockListStructPtr.CopyByte(Utils.String.Hex2Bytes(request.parameters.block_list));
+                inputStruct.block_list = blockListStructPtr.Ptr;
                 blockDataStructPtr.CopyByte(Utils.String.Hex2Bytes(request.parameters.block_data));
                 inputStruct.block_data = blockDataStructPtr.Ptr;
                 outputStruct.status_flag_1 = statusFlag1StructPtr.Ptr;
@@ -75,7 +77,7 @@ namespace FeliCaProxyService.Control
                     response.status = "true";
                     response.responses.card_idm = Utils.Byte.Byte2String(cardIdmStructPtr.GetByte(0x08));
                     response.responses.card_pmm = Utils.Byte.Byte2String(cardPmmStructPtr.GetByte(0x08));
-                    response.responses.block_data = Utils.Byte.Byte2String(blockDataStructPtr.GetByte(blockDataSizeStructPtr.GetByte(1)[0]));
+                    response.responses.block_data = Utils.Byte.Byte2String(blockDataStructPtr.GetByte(16 * numberOfBlocks));
                     response.responses.status_flag = string.Format("{0},{1}", statusFlag1StructPtr.GetByte(1)[0], statusFlag2StructPtr.GetByte(1)[0]);
                 }
                 else
