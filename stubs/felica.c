@@ -250,20 +250,6 @@ static int isblock(const char *ln, unsigned int s, unsigned int *bs, int *bn, in
     return sscanf(ln, "%15s %x %d %n", kw, bs, bn, off) >= 3 && !strcmp(kw, "block") && area(*bs & 0xFFFF) == area(s);
 }
 
-static int count(card_t *k, unsigned int s)
-{
-    unsigned int bs;
-    int i, bn, off, m = 0;
-    for (i = 0; i < k->nl; i++)
-    {
-        if (isblock(k->ln[i], s, &bs, &bn, &off) && bn >= m)
-        {
-            m = bn + 1;
-        }
-    }
-    return m;
-}
-
 static void getblock(card_t *k, unsigned int s, int n, u8 *out)
 {
     unsigned int bs;
@@ -607,28 +593,6 @@ static u8 block_op(const u8 *idm, int ns, const u8 *sl, int nb, const u8 *bl, co
         }
     }
     return ok();
-}
-
-/* Block list for the *_service_* functions when the caller gives none: each service but the last gives the
-   blocks the card file has for it (0..max), the last one gives the rest from block 0 on. */
-static void autolist(int ns, const u8 *sl, int nb, u8 *bl)
-{
-    card_t *k = load();
-    int i, b, j = 0, p = 0, lim;
-    for (i = 0; i < ns && i < 16 && j < nb; i++)
-    {
-        lim = i == ns - 1 ? 0x10000 : (k ? count(k, sl[2 * i] | sl[2 * i + 1] << 8) : 0);
-        for (b = 0; b < lim && j < nb; b++, j++)
-        {
-            bl[p++] = (b < 256 ? 0x80 : 0x00) | i;
-            bl[p++] = b & 0xFF;
-            if (b >= 256)
-            {
-                bl[p++] = b >> 8;
-            }
-        }
-    }
-    freecard(k);
 }
 
 static u8 packet(const u8 *c, int len, u8 *rsp, u8 *rlen, int fe)
@@ -1027,17 +991,7 @@ u8 polling_and_read_block_without_encryption(struct polling *pl, struct in_read 
 
 u8 polling_and_read_service_without_encryption(struct polling *pl, struct in_read *in, struct card_info *ci, struct out_read *out)
 {
-    u8 bl[48];
-    if (!ready(1) || !pollcard(pl->system_code, ci->card_idm, ci->card_pmm))
-    {
-        return 0;
-    }
-    if (!in->block_list && in->number_of_blocks <= 15 && in->service_code_list)
-    {
-        autolist(in->number_of_services, in->service_code_list, in->number_of_blocks, bl);
-    }
-    return block_op(in->card_idm, in->number_of_services, in->service_code_list, in->number_of_blocks, in->block_list ? in->block_list : bl, NULL,
-                    out->status_flag_1, out->status_flag_2, out->result_number_of_blocks, out->block_data);
+    return polling_and_read_block_without_encryption(pl, in, ci, out);
 }
 
 u8 rw_read_block_without_encryption(const u8 *idm, u8 ns, const u8 *sl, u8 nb, const u8 *bl, u8 *sf1, u8 *sf2, u8 *rn, u8 *data)
@@ -1069,17 +1023,7 @@ u8 polling_and_write_block_without_encryption(struct polling *pl, struct in_writ
 
 u8 polling_and_write_service_without_encryption(struct polling *pl, struct in_write *in, struct card_info *ci, struct out_write *out)
 {
-    u8 bl[48];
-    if (!ready(1) || !pollcard(pl->system_code, ci->card_idm, ci->card_pmm))
-    {
-        return 0;
-    }
-    if (!in->block_list && in->number_of_blocks <= 15 && in->service_code_list)
-    {
-        autolist(in->number_of_services, in->service_code_list, in->number_of_blocks, bl);
-    }
-    return block_op(in->card_idm, in->number_of_services, in->service_code_list, in->number_of_blocks, in->block_list ? in->block_list : bl,
-                    in->block_data, out->status_flag_1, out->status_flag_2, NULL, NULL);
+    return polling_and_write_block_without_encryption(pl, in, ci, out);
 }
 
 u8 rw_write_block_without_encryption(const u8 *idm, u8 ns, const u8 *sl, u8 nb, const u8 *bl, const u8 *data, u8 *sf1, u8 *sf2)
