@@ -1,124 +1,47 @@
-namespace FeliCaProxyService.Xml
+using System;
+using System.Collections;
+using System.ServiceProcess;
+using FeliCaProxyService.Client;
+using FeliCaProxyService.Thread;
+using FeliCaProxyService.Utils;
+using IniFile = FeliCaProxyService.Status.IniFile;
+
+namespace FeliCaProxyService
 {
-    using System.Xml.Serialization;
-
-    [System.Xml.Serialization.XmlRootAttribute("felica_sdk_for_air")]
-    public class XmlHeader {
-        
-        [System.Xml.Serialization.XmlElementAttribute("target")]
-        public string target = "";
-        
-        [System.Xml.Serialization.XmlElementAttribute("action")]
-        public XmlHeaderParameters action = new XmlHeaderParameters();
-    }
-
-
-    [System.Xml.Serialization.XmlRootAttribute("action")]
-    public class XmlAction {
-        
-        [XmlAttribute("function_name")]
-        public string function_name = "";
-    }
-
-    public class XmlHeaderParameters
+    class FeliCaProxyService : ServiceBase
     {
-        [XmlAttribute("function_name")]
-        public string function_name = "";
-    }
+        private ArrayList listenerList = new ArrayList();
 
-    [System.Xml.Serialization.XmlRootAttribute("action")]
-    public class XmlResponseAction
-    {
-        
-        [XmlAttribute("function_name")]
-        public string function_name = "";
+        public FeliCaProxyService()
+        {
+            ServiceName = "FeliCaProxyService";
+        }
 
-        [XmlAttribute("status")]
-        public string status = "true";
-    }
-}
+        protected override void OnStart(string[] args)
+        {
+            ClientManage.GetInstance().LoadShareUserInformation();
 
-namespace FeliCaProxyService.Xml.FeliCaCommand.Commands
-{
-    using System.Xml.Serialization;
+            string path = Environment.ExpandEnvironmentVariables("%ALLUSERSPROFILE%")
+                + IniFile.Const.AllUsersProfilePath + IniFile.Const.FileName;
+            string ports = IniAccess.GetString(IniFile.Const.Section, IniFile.Const.TcpPortKey, IniFile.Const.DefaultTcpPorts, path);
+            foreach (string port in ports.Split(','))
+            {
+                MainListenerThread listener = new MainListenerThread();
+                listener.PortNumber = uint.Parse(port.Trim());
+                System.Threading.Thread thread = new System.Threading.Thread(new System.Threading.ThreadStart(listener.Run));
+                thread.IsBackground = true;
+                thread.Start();
+                listenerList.Add(listener);
+            }
+        }
 
-    [System.Xml.Serialization.XmlRootAttribute("action")]
-    public class FeliCaSetRetryCountRequestAction {
-        
-        [XmlAttribute("function_name")]
-        public string function_name = "set_retry_count";
-        
-        [XmlElement("parameters")]
-        public FeliCaSetRetryCountRequestActionParameters parameters = new FeliCaSetRetryCountRequestActionParameters();
-    }
-
-    public class FeliCaSetRetryCountRequestActionParameters {
-        [XmlElement("retry_count")]
-        public string retry_count = "";
-    }
-
-    [System.Xml.Serialization.XmlRootAttribute("action")]
-    public class FeliCaSetRetryCountResponseAction {
-        
-        [XmlAttribute("function_name")]
-        public string function_name = "set_retry_count";
-        
-        [XmlAttribute("status")]
-        public string status = "true";
-        
-        [XmlElement("responses")]
-        public FeliCaSetRetryCountResponseParameters responses = new FeliCaSetRetryCountResponseParameters();
-    }
-
-
-    public class FeliCaSetRetryCountResponseParameters {
-        [XmlElement("retry_count")]
-        public string retry_count = "";
-        [XmlElement("error_code")]
-        public string error_code = "0,0,0";
-    }
-
-
-    [System.Xml.Serialization.XmlRootAttribute("action")]
-    public class FeliCaReaderWriterIsAliveRequestAction {
-
-        [XmlAttribute("function_name")]
-        public string function_name = "reader_writer_is_alive";
-
-        [XmlElement("parameters")]
-        public FeliCaReaderWriterIsAliveRequestActionParameters parameters = new FeliCaReaderWriterIsAliveRequestActionParameters();
-    }
-
-    public class FeliCaReaderWriterIsAliveRequestActionParameters
-    {}
-
-    public class FeliCaGetLastErrorTypeResponseActionParameters
-    {
-        [XmlElement("error_type")]
-        public string error_type = "";
-        [XmlElement("error_code")]
-        public string error_code = "0,0,0";
-    }
-}
-
-namespace FeliCaProxyService.Xml.Authentication
-{
-    using System.Xml.Serialization;
-
-    [System.Xml.Serialization.XmlRootAttribute("felica_sdk_for_air")]
-    public class Authentication2 {
-        
-        [System.Xml.Serialization.XmlElementAttribute("target")]
-        public string target = "";
-        
-        [System.Xml.Serialization.XmlElementAttribute("action")]
-        public Authentication2Action action = new Authentication2Action();
-    }
-
-    [System.Xml.Serialization.XmlRootAttribute("felica_sdk_for_air")]
-    public class Authentication2Response {
-        
-        [System.Xml.Serialization.XmlElementAttribute("action")]
-        public Authentication2ResponseAction responses = new Authentication2ResponseAction();
+        protected override void OnStop()
+        {
+            foreach (MainListenerThread listener in listenerList)
+            {
+                listener.Stop();
+            }
+            listenerList.Clear();
+        }
     }
 }

@@ -1,0 +1,35 @@
+using FeliCaProxyService.Access.SDKforFeliCa;
+using FeliCaProxyService.Utils;
+using FeliCaProxyService.Xml.RwCommand.Commands;
+
+namespace FeliCaProxyService.Control
+{
+    class RwGetVersionNumber
+    {
+        public static string ExecuteCommand(string xmlRequestString)
+        {
+            RwGetVersionNumberRequestAction requestAction = (RwGetVersionNumberRequestAction)Utils.Xml.DeserializeFromXml(typeof(RwGetVersionNumberRequestAction), xmlRequestString);
+
+            FeliCaApi api = FeliCaApi.GetInstance();
+            uint[] version_number = new uint[1];
+            bool ret = api.RwGetVersionNumber(ref version_number);
+
+            RwGetVersionNumberResponseAction responseAction = new RwGetVersionNumberResponseAction();
+            if (ret)
+            {
+                responseAction.status = "true";
+                responseAction.responses.version_number = string.Format("{0}", version_number[0]);
+            }
+            else
+            {
+                responseAction.status = "false";
+                responseAction.responses.error_code = string.Format("{0},{1},{2}", api.felicaError[0], api.rwError[0], "0");
+            }
+
+            string response = Utils.Xml.SerializeFromXml(typeof(RwGetVersionNumberResponseAction), responseAction);
+            response = Utils.Xml.RemoveXmlDeclaration(response);
+            response = Utils.Xml.RemoveXmlScheme(response);
+            return response + "\n";
+        }
+    }
+}
