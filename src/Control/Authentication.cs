@@ -106,7 +106,7 @@ namespace FeliCaProxyService.Control
 
             Authentication1Response authRes = new Authentication1Response();
             authRes.responses.k2 = aes_key;
-            return Utils.Xml.SerializeFromXml(typeof(Authentication1Response), authRes);
+            return Utils.Xml.SerializeToXml(typeof(Authentication1Response), authRes);
         }
 
         private string Authentication2()
@@ -132,7 +132,7 @@ namespace FeliCaProxyService.Control
             authRes.responses.k4 = k4;
             CompleteFlag = true;
             aes.ResetTransactionID();
-            return Utils.Xml.SerializeFromXml(typeof(Authentication2Response), authRes);
+            return Utils.Xml.SerializeToXml(typeof(Authentication2Response), authRes);
         }
         
         public override void Dispose()

@@ -30,7 +30,7 @@ namespace FeliCaProxyService.Control
                 action.status = "false";
                 action.responses.error_code = string.Format("{0},{1},{2}", api.felicaError[0], api.rwError[0], 0);
             }
-            string result = Utils.Xml.SerializeFromXml(typeof(Xml.FeliCaCommand.Commands.FeliCaClearErrorTypesListResonseAction), action);
+            string result = Utils.Xml.SerializeToXml(typeof(Xml.FeliCaCommand.Commands.FeliCaClearErrorTypesListResonseAction), action);
             result = Utils.Xml.RemoveXmlDeclaration(result);
             result = Utils.Xml.RemoveXmlScheme(result);
             return result + "\n";

@@ -48,7 +48,7 @@ namespace FeliCaProxyService.Control
                 responseAction.responses.card_command_packet_data = requestAction.parameters.card_command_packet_data;
                 responseAction.responses.card_command_packet_length = requestAction.parameters.card_command_packet_length;
 
-                string response = Utils.Xml.SerializeFromXml(typeof(FeliCaDumbResponseAction), responseAction);
+                string response = Utils.Xml.SerializeToXml(typeof(FeliCaDumbResponseAction), responseAction);
                 response = Utils.Xml.RemoveXmlDeclaration(response);
                 response = Utils.Xml.RemoveXmlScheme(response);
                 return response + "\n";

@@ -200,7 +200,7 @@ namespace FeliCaProxyService.Control
 					resXML.responses.error_code = "0,0," + errCode.ToString();
 				}
 			}
-			string response = Utils.Xml.SerializeFromXml(typeof(AutoPollingStartResponseAction), resXML);
+			string response = Utils.Xml.SerializeToXml(typeof(AutoPollingStartResponseAction), resXML);
 
 			response = Utils.Xml.RemoveXmlDeclaration(response);
 			response = Utils.Xml.RemoveXmlScheme(response);
@@ -242,7 +242,7 @@ namespace FeliCaProxyService.Control
 				FeliCaApi.GetInstance().CloseReaderWriter();
 			}
 
-			string response = Utils.Xml.SerializeFromXml(typeof(AutoPollingStopResponseAction), resXML);
+			string response = Utils.Xml.SerializeToXml(typeof(AutoPollingStopResponseAction), resXML);
 
 			response = Utils.Xml.RemoveXmlDeclaration(response);
 			response = Utils.Xml.RemoveXmlScheme(response);
@@ -384,7 +384,7 @@ namespace FeliCaProxyService.Control
 				}
 			}
 
-			string response = Utils.Xml.SerializeFromXml(typeof(TransactionLockStartResponseAction), resXML);
+			string response = Utils.Xml.SerializeToXml(typeof(TransactionLockStartResponseAction), resXML);
 
 			response = Utils.Xml.RemoveXmlDeclaration(response);
 			response = Utils.Xml.RemoveXmlScheme(response);
@@ -416,7 +416,7 @@ namespace FeliCaProxyService.Control
 				resXML.responses.error_code = "0,0,90003";
 			}
 
-			string response = Utils.Xml.SerializeFromXml(typeof(TransactionUnLockStartResponseAction), resXML);
+			string response = Utils.Xml.SerializeToXml(typeof(TransactionUnLockStartResponseAction), resXML);
 
 			response = Utils.Xml.RemoveXmlDeclaration(response);
 			response = Utils.Xml.RemoveXmlScheme(response);

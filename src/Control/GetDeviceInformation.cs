@@ -35,7 +35,7 @@ namespace FeliCaProxyService.Control
                 xmlResponseData.responses.error_code = String.Format("{0},{1},{2}", felicaObject.felicaError[0], felicaObject.rwError[0], "0");
             }
 
-            String responseString = Utils.Xml.SerializeFromXml(typeof(FeliCaGetDeviceInformationResponseAction), xmlResponseData);
+            String responseString = Utils.Xml.SerializeToXml(typeof(FeliCaGetDeviceInformationResponseAction), xmlResponseData);
             responseString = Utils.Xml.RemoveXmlDeclaration(responseString);
             responseString = Utils.Xml.RemoveXmlScheme(responseString);
             return responseString + "\n";

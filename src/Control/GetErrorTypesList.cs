@@ -56,7 +56,7 @@ namespace FeliCaProxyService.Control
                     responseAction.responses.error_code = string.Format("{0},{1},{2}", api.felicaError[0], api.rwError[0], "0");
                 }
 
-                string response = Utils.Xml.SerializeFromXml(typeof(FeliCaGetErrorTypesListResonseAction), responseAction);
+                string response = Utils.Xml.SerializeToXml(typeof(FeliCaGetErrorTypesListResonseAction), responseAction);
                 response = Utils.Xml.RemoveXmlDeclaration(response);
                 response = Utils.Xml.RemoveXmlScheme(response);
                 return response + "\n";

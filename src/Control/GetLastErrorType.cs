@@ -31,7 +31,7 @@ namespace FeliCaProxyService.Control
                 resXML.responses.error_code = string.Format("{0},{1},{2}", api.felicaError[0], api.rwError[0], "0");
             }
 
-            string response = Utils.Xml.SerializeFromXml(typeof(FeliCaGetLastErrorTypeResonseAction), resXML);
+            string response = Utils.Xml.SerializeToXml(typeof(FeliCaGetLastErrorTypeResonseAction), resXML);
 
             response = Utils.Xml.RemoveXmlDeclaration(response);
             response = Utils.Xml.RemoveXmlScheme(response);

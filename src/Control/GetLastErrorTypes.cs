@@ -32,7 +32,7 @@ namespace FeliCaProxyService.Control
             }
 
             // レスポンス Serialize
-            string xmlResponseString = Utils.Xml.SerializeFromXml(typeof(FeliCaGetLastErrorTypesResonseAction), ResonseAction);
+            string xmlResponseString = Utils.Xml.SerializeToXml(typeof(FeliCaGetLastErrorTypesResonseAction), ResonseAction);
             xmlResponseString = Utils.Xml.RemoveXmlDeclaration(xmlResponseString);
             xmlResponseString = Utils.Xml.RemoveXmlScheme(xmlResponseString);
             xmlResponseString = xmlResponseString + "\n";

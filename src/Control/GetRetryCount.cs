@@ -26,7 +26,7 @@ namespace FeliCaProxyService.Control
             {
                 response_action.status = "false";
             }
-            string responseString = Utils.Xml.SerializeFromXml(typeof(FeliCaGetRetryCountResponseAction), response_action);
+            string responseString = Utils.Xml.SerializeToXml(typeof(FeliCaGetRetryCountResponseAction), response_action);
 
             // normal method not use
             responseString = Utils.Xml.RemoveXmlDeclaration(responseString);

@@ -28,7 +28,7 @@ namespace FeliCaProxyService.Control
                 reponseAction.responses.error_code = string.Format("{0},{1},{2}",
                                                         api.felicaError[0], api.rwError[0], "0");
             }
-            string xmlResponseString = Utils.Xml.SerializeFromXml(typeof(FeliCaGetVersionInformationReponseAction), reponseAction);
+            string xmlResponseString = Utils.Xml.SerializeToXml(typeof(FeliCaGetVersionInformationReponseAction), reponseAction);
             xmlResponseString = Utils.Xml.RemoveXmlDeclaration(xmlResponseString);
             xmlResponseString = Utils.Xml.RemoveXmlScheme(xmlResponseString);
             return (xmlResponseString + "\n");

@@ -29,7 +29,7 @@ namespace FeliCaProxyService.Control
             responseAction.responses.url = action.parameters.url;
             responseAction.responses.adf = action.parameters.adf;
 
-            string responseString = Utils.Xml.SerializeFromXml(typeof(MobileFeliCaIappliResponseAction), responseAction);
+            string responseString = Utils.Xml.SerializeToXml(typeof(MobileFeliCaIappliResponseAction), responseAction);
 
             responseString = Utils.Xml.RemoveXmlDeclaration(responseString);
             responseString = Utils.Xml.RemoveXmlScheme(responseString);

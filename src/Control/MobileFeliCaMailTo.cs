@@ -32,7 +32,7 @@ namespace FeliCaProxyService.Control
             responseAction.responses.body = action.parameters.body;
             responseAction.responses.popup = action.parameters.popup;
 
-            string responseString = Utils.Xml.SerializeFromXml(typeof(MobileFeliCaMailToResponseAction), responseAction);
+            string responseString = Utils.Xml.SerializeToXml(typeof(MobileFeliCaMailToResponseAction), responseAction);
 
             responseString = Utils.Xml.RemoveXmlDeclaration(responseString);
             responseString = Utils.Xml.RemoveXmlScheme(responseString);

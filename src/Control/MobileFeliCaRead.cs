@@ -33,7 +33,7 @@ namespace FeliCaProxyService.Control
             response.responses.cpid = request.parameters.cpid;
             response.responses.pin = request.parameters.pin;
 
-            string xml = Utils.Xml.SerializeFromXml(typeof(MobileFeliCaReadResponseAction), response);
+            string xml = Utils.Xml.SerializeToXml(typeof(MobileFeliCaReadResponseAction), response);
 
             xml = Utils.Xml.RemoveXmlDeclaration(xml);
             xml = Utils.Xml.RemoveXmlScheme(xml);

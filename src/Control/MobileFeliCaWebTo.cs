@@ -34,7 +34,7 @@ namespace FeliCaProxyService.Control
             responseAction.responses.url = action.parameters.url;
 
             // 応答メッセージ作成
-            string responseString = Utils.Xml.SerializeFromXml(typeof(MobileFeliCaWebToResponseAction), responseAction);
+            string responseString = Utils.Xml.SerializeToXml(typeof(MobileFeliCaWebToResponseAction), responseAction);
 
             // normal method not use
             responseString = Utils.Xml.RemoveXmlDeclaration(responseString);

@@ -35,7 +35,7 @@ namespace FeliCaProxyService.Control
             response.responses.pin = request.parameters.pin;
 
             // XMLに変換する処理を追加
-            string xml = Utils.Xml.SerializeFromXml(typeof(MobileFeliCaWriteResponseAction), response);
+            string xml = Utils.Xml.SerializeToXml(typeof(MobileFeliCaWriteResponseAction), response);
 
             // XML宣言とXMLスキーマを付けない
             xml = Utils.Xml.RemoveXmlDeclaration(xml);

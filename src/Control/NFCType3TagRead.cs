@@ -118,7 +118,7 @@ namespace FeliCaProxyService.Control
             CloseRw();
 
             // 応答メッセージ戻し処理
-            string responseString = Utils.Xml.SerializeFromXml(typeof(NFCType3TagReadResponseAction), responseData);
+            string responseString = Utils.Xml.SerializeToXml(typeof(NFCType3TagReadResponseAction), responseData);
             responseString = Utils.Xml.RemoveXmlDeclaration(responseString);
             responseString = Utils.Xml.RemoveXmlScheme(responseString);
             responseString += "\n";

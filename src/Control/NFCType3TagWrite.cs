@@ -115,7 +115,7 @@ namespace FeliCaProxyService.Control
             }
             CloseRw();
 
-            string responseString = Utils.Xml.SerializeFromXml(typeof(NFCType3TagWriteResponseAction), response_action);
+            string responseString = Utils.Xml.SerializeToXml(typeof(NFCType3TagWriteResponseAction), response_action);
             // normal method not use
             responseString = Utils.Xml.RemoveXmlDeclaration(responseString);
             responseString = Utils.Xml.RemoveXmlScheme(responseString);

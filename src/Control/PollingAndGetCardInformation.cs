@@ -53,7 +53,7 @@ namespace FeliCaProxyService.Control
                 xmlResponseData.responses.time_slot = xmlRequestData.parameters.time_slot;
 
                 String responseString;
-                responseString = Utils.Xml.SerializeFromXml(typeof(FeliCaPollingAndGetCardInformationResponseAction), xmlResponseData);
+                responseString = Utils.Xml.SerializeToXml(typeof(FeliCaPollingAndGetCardInformationResponseAction), xmlResponseData);
                 responseString = Utils.Xml.RemoveXmlDeclaration(responseString);
                 responseString = Utils.Xml.RemoveXmlScheme(responseString);
                 return responseString + "\n";

@@ -97,7 +97,7 @@ namespace FeliCaProxyService.Control
                 response_action.responses.number_of_blocks = request_action.parameters.number_of_blocks;
                 response_action.responses.block_list = request_action.parameters.block_list;
 
-                string responseString = Utils.Xml.SerializeFromXml(typeof(FeliCaPollingAndReadBlockWithoutEncryptionResponseAction), response_action);
+                string responseString = Utils.Xml.SerializeToXml(typeof(FeliCaPollingAndReadBlockWithoutEncryptionResponseAction), response_action);
 
                 // Standard method may not be used.
                 responseString = Utils.Xml.RemoveXmlDeclaration(responseString);

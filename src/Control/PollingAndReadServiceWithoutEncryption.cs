@@ -102,7 +102,7 @@ namespace FeliCaProxyService.Control
                 feliCaPollingAndReadServiceWithoutEncryptionResponseAction.responses.block_list = feliCaPollingAndReadServiceWithoutEncryptionRequestAction.parameters.block_list;
 
                 // レスポンスXMLの作成
-                string responseXml = Utils.Xml.SerializeFromXml(typeof(FeliCaPollingAndReadServiceWithoutEncryptionResponseAction), feliCaPollingAndReadServiceWithoutEncryptionResponseAction);
+                string responseXml = Utils.Xml.SerializeToXml(typeof(FeliCaPollingAndReadServiceWithoutEncryptionResponseAction), feliCaPollingAndReadServiceWithoutEncryptionResponseAction);
                 responseXml = Utils.Xml.RemoveXmlDeclaration(responseXml);
                 responseXml = Utils.Xml.RemoveXmlScheme(responseXml);
                 return responseXml + "\n";

@@ -67,7 +67,7 @@ namespace FeliCaProxyService.Control
                 responseAction.responses.number_of_services = requestAction.parameters.number_of_services;
                 responseAction.responses.service_code_list = requestAction.parameters.service_code_list;
 
-                string response = Utils.Xml.SerializeFromXml(typeof(FeliCaPollingAndRequestServiceResponseAction), responseAction);
+                string response = Utils.Xml.SerializeToXml(typeof(FeliCaPollingAndRequestServiceResponseAction), responseAction);
                 response = Utils.Xml.RemoveXmlDeclaration(response);
                 response = Utils.Xml.RemoveXmlScheme(response);
                 return response + "\n";

@@ -64,7 +64,7 @@ namespace FeliCaProxyService.Control
                 responseData.responses.system_code = requestData.parameters.system_code;
                 responseData.responses.time_slot = requestData.parameters.time_slot;
                 responseData.responses.check_card_idm = requestData.parameters.check_card_idm;
-                string responseString = Utils.Xml.SerializeFromXml(typeof(Xml.FeliCaCommand.Commands.FeliCaPollingAndRequestSystemCodeResponseAction), responseData);
+                string responseString = Utils.Xml.SerializeToXml(typeof(Xml.FeliCaCommand.Commands.FeliCaPollingAndRequestSystemCodeResponseAction), responseData);
                 responseString = Utils.Xml.RemoveXmlDeclaration(responseString);
                 responseString = Utils.Xml.RemoveXmlScheme(responseString);
                 responseString += "\n";

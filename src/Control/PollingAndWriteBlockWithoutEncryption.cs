@@ -90,7 +90,7 @@ namespace FeliCaProxyService.Control
                 reponseAction.responses.service_code_list = requestAction.parameters.service_code_list;
                 reponseAction.responses.number_of_blocks = requestAction.parameters.number_of_blocks;
                 reponseAction.responses.block_list = requestAction.parameters.block_list;
-                string xmlResponseString = Utils.Xml.SerializeFromXml(typeof(FeliCaPollingAndWriteBlockWithoutEncryptionResponseAction), reponseAction);
+                string xmlResponseString = Utils.Xml.SerializeToXml(typeof(FeliCaPollingAndWriteBlockWithoutEncryptionResponseAction), reponseAction);
                 xmlResponseString = Utils.Xml.RemoveXmlDeclaration(xmlResponseString);
                 xmlResponseString = Utils.Xml.RemoveXmlScheme(xmlResponseString);
                 return (xmlResponseString + "\n");

@@ -95,7 +95,7 @@ namespace FeliCaProxyService.Control
                 response.responses.block_list = request.parameters.block_list;
 
                 // XMLに変換する処理を追加
-                string xml = Utils.Xml.SerializeFromXml(typeof(FeliCaPollingAndWriteServiceWithoutEncryptionResponseAction), response);
+                string xml = Utils.Xml.SerializeToXml(typeof(FeliCaPollingAndWriteServiceWithoutEncryptionResponseAction), response);
 
                 // XML宣言とXMLスキーマを付けない
                 xml = Utils.Xml.RemoveXmlDeclaration(xml);

@@ -67,7 +67,7 @@ namespace FeliCaProxyService.Control
                 resXML.responses.number_of_blocks = reqXML.parameters.number_of_blocks;
                 resXML.responses.block_list = reqXML.parameters.block_list;
 
-                string response = Utils.Xml.SerializeFromXml(typeof(FeliCaReadBlockWithoutEncryptionResponseAction), resXML);
+                string response = Utils.Xml.SerializeToXml(typeof(FeliCaReadBlockWithoutEncryptionResponseAction), resXML);
 
                 response = Utils.Xml.RemoveXmlDeclaration(response);
                 response = Utils.Xml.RemoveXmlScheme(response);

@@ -26,7 +26,7 @@ namespace FeliCaProxyService.Control
                 responseAction.responses.error_code = string.Format("{0},{1},{2}", api.felicaError[0], api.rwError[0], "0");
             }
 
-            string response = Utils.Xml.SerializeFromXml(typeof(FeliCaReaderWriterIsOpenResponseAction), responseAction);
+            string response = Utils.Xml.SerializeToXml(typeof(FeliCaReaderWriterIsOpenResponseAction), responseAction);
             response = Utils.Xml.RemoveXmlDeclaration(response);
             response = Utils.Xml.RemoveXmlScheme(response);
             return response + "\n";

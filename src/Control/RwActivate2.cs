@@ -35,7 +35,7 @@ namespace FeliCaProxyService.Control
             }
             response_action.responses.idm = request_action.parameters.idm;
             response_action.responses.action_flag = request_action.parameters.action_flag;
-            string responseString = Utils.Xml.SerializeFromXml(typeof(RwActivate2ResponseAction), response_action);
+            string responseString = Utils.Xml.SerializeToXml(typeof(RwActivate2ResponseAction), response_action);
 
             // normal method not use
             responseString = Utils.Xml.RemoveXmlDeclaration(responseString);

@@ -39,7 +39,7 @@ namespace FeliCaProxyService.Control
             response_action.responses.card_command_packet_length = request_action.parameters.card_command_packet_length;
             response_action.responses.card_command_packet_data = request_action.parameters.card_command_packet_data;
 
-            string responseString = Utils.Xml.SerializeFromXml(typeof(RwCommunicateThruResponseAction), response_action);
+            string responseString = Utils.Xml.SerializeToXml(typeof(RwCommunicateThruResponseAction), response_action);
             // normal method not use
             responseString = Utils.Xml.RemoveXmlDeclaration(responseString);
             responseString = Utils.Xml.RemoveXmlScheme(responseString);

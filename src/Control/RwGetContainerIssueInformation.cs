@@ -36,7 +36,7 @@ namespace FeliCaProxyService.Control
             rwGetContainerIssueInformationResponseAction.responses.idm = Utils.Byte.Byte2String(felicaApi.CardIDm);
 
             // レスポンスXMLの作成
-            string responseXml = Utils.Xml.SerializeFromXml(typeof(RwGetContainerIssueInformationResponseAction), rwGetContainerIssueInformationResponseAction);
+            string responseXml = Utils.Xml.SerializeToXml(typeof(RwGetContainerIssueInformationResponseAction), rwGetContainerIssueInformationResponseAction);
             responseXml = Utils.Xml.RemoveXmlDeclaration(responseXml);
             responseXml = Utils.Xml.RemoveXmlScheme(responseXml);
             return responseXml+ "\n";

@@ -31,7 +31,7 @@ namespace FeliCaProxyService.Control
 
 			responseData.responses.card_index = requestData.parameters.card_index;
 
-            String responseString = Utils.Xml.SerializeFromXml(typeof(Xml.FeliCaCommand.Commands.RwGetLastCardInformationResponseAction), responseData);
+            String responseString = Utils.Xml.SerializeToXml(typeof(Xml.FeliCaCommand.Commands.RwGetLastCardInformationResponseAction), responseData);
             responseString = Utils.Xml.RemoveXmlDeclaration(responseString);
             responseString = Utils.Xml.RemoveXmlScheme(responseString);
             responseString += "\n";

@@ -31,7 +31,7 @@ namespace FeliCaProxyService.Control
             responseData.responses.system_code = requestData.parameters.system_code;
             responseData.responses.time_slot = requestData.parameters.time_slot;
 
-            String responseString = Utils.Xml.SerializeFromXml(typeof(Xml.FeliCaCommand.Commands.RwPollingResponseAction), responseData);
+            String responseString = Utils.Xml.SerializeToXml(typeof(Xml.FeliCaCommand.Commands.RwPollingResponseAction), responseData);
             responseString = Utils.Xml.RemoveXmlDeclaration(responseString);
             responseString = Utils.Xml.RemoveXmlScheme(responseString);
             responseString += "\n";

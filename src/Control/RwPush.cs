@@ -43,7 +43,7 @@ namespace FeliCaProxyService.Control
             xmlResponseData.responses.send_data_length = xmlRequestData.parameters.send_data_length;
             xmlResponseData.responses.send_data = xmlRequestData.parameters.send_data;
 
-            String responseString = Utils.Xml.SerializeFromXml(typeof(RwPushResponseAction), xmlResponseData);
+            String responseString = Utils.Xml.SerializeToXml(typeof(RwPushResponseAction), xmlResponseData);
             responseString = Utils.Xml.RemoveXmlDeclaration(responseString);
             responseString = Utils.Xml.RemoveXmlScheme(responseString);
 

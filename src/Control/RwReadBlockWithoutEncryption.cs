@@ -51,7 +51,7 @@ namespace FeliCaProxyService.Control
             response.responses.status_flag = string.Format("{0},{1}", statusFlag1[0], statusFlag2[0]);
 
             // XMLに変換する処理を追加
-            string xml = Utils.Xml.SerializeFromXml(typeof(RwReadBlockWithoutEncryptionResponseAction), response);
+            string xml = Utils.Xml.SerializeToXml(typeof(RwReadBlockWithoutEncryptionResponseAction), response);
 
             // XML宣言とXMLスキーマを付けない
             xml = Utils.Xml.RemoveXmlDeclaration(xml);

@@ -28,7 +28,7 @@ namespace FeliCaProxyService.Control
             }
             responseAction.responses.idm = requestAction.parameters.idm;
 
-            string response = Utils.Xml.SerializeFromXml(typeof(RwRequestResponseResponseAction), responseAction);
+            string response = Utils.Xml.SerializeToXml(typeof(RwRequestResponseResponseAction), responseAction);
             response = Utils.Xml.RemoveXmlDeclaration(response);
             response = Utils.Xml.RemoveXmlScheme(response);
             return response + "\n";

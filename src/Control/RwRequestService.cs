@@ -42,7 +42,7 @@ namespace FeliCaProxyService.Control
 
                 response_action.responses.error_code = string.Format("{0},{1},{2}", api.felicaError[0], api.rwError[0], "0");
             }
-            string responseString = Utils.Xml.SerializeFromXml(typeof(RwRequestServiceResponseAction), response_action);
+            string responseString = Utils.Xml.SerializeToXml(typeof(RwRequestServiceResponseAction), response_action);
 
             // normal method not use
             responseString = Utils.Xml.RemoveXmlDeclaration(responseString);

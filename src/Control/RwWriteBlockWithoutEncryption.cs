@@ -40,7 +40,7 @@ namespace FeliCaProxyService.Control
             responseAction.responses.block_data = requestAction.parameters.block_data;
             responseAction.responses.status_flag = string.Format("{0},{1}", status_flag_1[0], status_flag_2[0]);
 
-            string response = Utils.Xml.SerializeFromXml(typeof(RwWriteBlockWithoutEncryptionResponseAction), responseAction);
+            string response = Utils.Xml.SerializeToXml(typeof(RwWriteBlockWithoutEncryptionResponseAction), responseAction);
             response = Utils.Xml.RemoveXmlDeclaration(response);
             response = Utils.Xml.RemoveXmlScheme(response);
             return response + "\n";

@@ -31,7 +31,7 @@ namespace FeliCaProxyService.Control
             response.responses.check_idm_flag = request.parameters.check_idm_flag;
 
             // XMLに変換する処理を追加
-            string xml = Utils.Xml.SerializeFromXml(typeof(FeliCaSetCheckIDmFlagResponseAction), response);
+            string xml = Utils.Xml.SerializeToXml(typeof(FeliCaSetCheckIDmFlagResponseAction), response);
 
             // XML宣言とXMLスキーマを付けない
             xml = Utils.Xml.RemoveXmlDeclaration(xml);

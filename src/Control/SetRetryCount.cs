@@ -33,7 +33,7 @@ namespace FeliCaProxyService.Control
             }
             action.responses.retry_count = parameter.parameters.retry_count;
 
-            string result = Utils.Xml.SerializeFromXml(typeof(Xml.FeliCaCommand.Commands.FeliCaSetRetryCountResponseAction), action);
+            string result = Utils.Xml.SerializeToXml(typeof(Xml.FeliCaCommand.Commands.FeliCaSetRetryCountResponseAction), action);
             result = Utils.Xml.RemoveXmlDeclaration(result);
             result = Utils.Xml.RemoveXmlScheme(result);
             return result + "\n";

@@ -26,7 +26,7 @@ namespace FeliCaProxyService.Control
             }
             responseAction.responses.time_out = requestAction.parameters.time_out;
 
-            string response = Utils.Xml.SerializeFromXml(typeof(FeliCaSetTimeOutResponseAction), responseAction);
+            string response = Utils.Xml.SerializeToXml(typeof(FeliCaSetTimeOutResponseAction), responseAction);
             response = Utils.Xml.RemoveXmlDeclaration(response);
             response = Utils.Xml.RemoveXmlScheme(response);
             return response + "\n";

@@ -60,7 +60,7 @@ namespace FeliCaProxyService.Control
                 responseAction.responses.block_list = requestAction.parameters.block_list;
                 responseAction.responses.block_data = requestAction.parameters.block_data;
 
-                string response = Utils.Xml.SerializeFromXml(typeof(FeliCaWriteBlockWithoutEncryptionResponseAction), responseAction);
+                string response = Utils.Xml.SerializeToXml(typeof(FeliCaWriteBlockWithoutEncryptionResponseAction), responseAction);
                 response = Utils.Xml.RemoveXmlDeclaration(response);
                 response = Utils.Xml.RemoveXmlScheme(response);
                 return response + "\n";

@@ -94,7 +94,7 @@ namespace FeliCaProxyService.Thread
         {
             if (request.StartsWith("<policy-file-request"))
             {
-                string policy = Utils.Xml.SerializeFromXml(typeof(CrossDomainPolicy), new CrossDomainPolicy());
+                string policy = Utils.Xml.SerializeToXml(typeof(CrossDomainPolicy), new CrossDomainPolicy());
                 return Utils.Xml.RemoveXmlScheme(policy);
             }
 
@@ -161,7 +161,7 @@ namespace FeliCaProxyService.Thread
             {
                 action = new AutoPollingLostResponseAction();
             }
-            string response = Utils.Xml.SerializeFromXml(action.GetType(), action);
+            string response = Utils.Xml.SerializeToXml(action.GetType(), action);
             response = Utils.Xml.RemoveXmlDeclaration(response);
             response = Utils.Xml.RemoveXmlScheme(response);
             try

@@ -18,7 +18,7 @@ namespace FeliCaProxyService.Utils
             }
         }
 
-        public static string SerializeFromXml(Type type, object obj)
+        public static string SerializeToXml(Type type, object obj)
         {
             XmlSerializer serializer = new XmlSerializer(type);
             using (MemoryStream stream = new MemoryStream())

@@ -9,7 +9,7 @@ namespace FeliCaProxyService.Xml
             error.status = status;
             error.responses.error_code = "0,0," + code;
 
-            string response = Utils.Xml.SerializeFromXml(typeof(FeliCaProxyError), error);
+            string response = Utils.Xml.SerializeToXml(typeof(FeliCaProxyError), error);
             response = Utils.Xml.RemoveXmlDeclaration(response);
             response = Utils.Xml.RemoveXmlScheme(response);
 
