@@ -45,7 +45,7 @@ namespace FeliCaProxyService.Control
                 output.result_number_of_services = result_number_of_services.Ptr;
                 output.service_key_version_list = service_key_version_list.Ptr;
 
-                bool ret = api.PollingAndRqeustService(ref polling, ref input, ref card_information, ref output);
+                bool ret = api.PollingAndRequestService(ref polling, ref input, ref card_information, ref output);
 
                 FeliCaPollingAndRequestServiceResponseAction responseAction = new FeliCaPollingAndRequestServiceResponseAction();
                 if (ret)

@@ -42,7 +42,7 @@ namespace FeliCaProxyService.Control
                 pOutSructReqSysCode.number_of_system_codes = 0;
                 pOutSructReqSysCode.system_code_list = sysCodeList.Ptr;
 
-                bool ret = felica.PollingAndRqeustSystemCode(ref pStructurePolling, ref pInSructReqSysCode, ref pStructCardInfAddOn, ref pOutSructReqSysCode);
+                bool ret = felica.PollingAndRequestSystemCode(ref pStructurePolling, ref pInSructReqSysCode, ref pStructCardInfAddOn, ref pOutSructReqSysCode);
 
                 // 応答文字列作成
                 FeliCaPollingAndRequestSystemCodeResponseAction responseData = new FeliCaPollingAndRequestSystemCodeResponseAction();

@@ -17,6 +17,6 @@ namespace FeliCaProxyService.Access.Mobile
         // バイブレーション
         public const string VIBRATION = "mobile_felica_vibration";
         // 警告ダイアログ
-        public const string POPOUP = "mobile_felica_popup";
+        public const string POPUP = "mobile_felica_popup";
     }
 }

@@ -4135,14 +4135,14 @@ namespace FeliCaProxyService.Access.SDKforFeliCa
         }
 
         /// <summary>
-        /// PollingAndRqeustService
+        /// PollingAndRequestService
         /// </summary>
         /// <param name="polling">polling</param>
         /// <param name="input_request_service">input_request_service</param>
         /// <param name="card_information">card_information</param>
         /// <param name="output_request_service">output_request_service</param>
         /// <returns>bool</returns>
-        public Boolean PollingAndRqeustService(ref structure_polling polling, ref input_structure_request_service input_request_service, ref structure_card_information card_information, ref output_structure_request_service output_request_service )
+        public Boolean PollingAndRequestService(ref structure_polling polling, ref input_structure_request_service input_request_service, ref structure_card_information card_information, ref output_structure_request_service output_request_service )
         {
             lock (thisLock)
             {
@@ -4159,14 +4159,14 @@ namespace FeliCaProxyService.Access.SDKforFeliCa
         }
 
         /// <summary>
-        /// PollingAndRqeustSystemCode
+        /// PollingAndRequestSystemCode
         /// </summary>
         /// <param name="polling">polling</param>
         /// <param name="input_request_system_code">input_request_system_code</param>
         /// <param name="card_information">card_information</param>
         /// <param name="output_request_system_code">output_request_system_code</param>
         /// <returns>bool</returns>
-        public Boolean PollingAndRqeustSystemCode(ref structure_polling polling, ref input_structure_request_system_code input_request_system_code, ref structure_card_information card_information, ref output_structure_request_system_code output_request_system_code)
+        public Boolean PollingAndRequestSystemCode(ref structure_polling polling, ref input_structure_request_system_code input_request_system_code, ref structure_card_information card_information, ref output_structure_request_system_code output_request_system_code)
         {
             lock (thisLock)
             {
