@@ -309,7 +309,7 @@ namespace FeliCaProxyService.Access
             buf[i++] = (byte)pos;                   // インスタンスサイズ
             Array.Copy(push, 0, buf, i, pos);       // インスタンス
 
-            Console.WriteLine(global::FeliCaProxyService.Utils.Byte.Byte2String(push, pos));
+            Console.WriteLine(Utils.Byte.Byte2String(push, pos));
 
             // ブロック書き込み
             i = 9 + buf[9] + 1;
@@ -405,7 +405,7 @@ namespace FeliCaProxyService.Access
 
         private int SearchCPID(string cpidString)
         {
-            byte[] cpid = global::FeliCaProxyService.Utils.String.Hex2Bytes(cpidString);
+            byte[] cpid = Utils.String.Hex2Bytes(cpidString);
             for (int i = 0; i < 3; i++)
             {
                 if (CheckCPID(i, cpid))
@@ -429,8 +429,8 @@ namespace FeliCaProxyService.Access
             byte[] statusFlag2 = new byte[1];
 
             byte[] IDm = felica.CardIDm;
-            if ( ! felica.RwReadBlockWithoutEncryption(IDm, (byte)1, 
-                                                       nodeID, (byte)1,
+            if ( ! felica.RwReadBlockWithoutEncryption(IDm, 1, 
+                                                       nodeID, 1,
                                                        block_list, statusFlag1, statusFlag2, ref numNodes, blockData)) 
             {
                 return false;
@@ -468,8 +468,8 @@ namespace FeliCaProxyService.Access
             blockData[3] = (byte)((pin_int & 0xFF));
 
             byte[] IDm = felica.CardIDm;
-            if ( ! felica.RwWriteBlockWithoutEncryption(IDm, (byte)1,
-                                                        nodeID, (byte)1,
+            if ( ! felica.RwWriteBlockWithoutEncryption(IDm, 1,
+                                                        nodeID, 1,
                                                         serviceCode, blockData, statusFlag1, statusFlag2))
             {
                 return false;
@@ -491,11 +491,11 @@ namespace FeliCaProxyService.Access
             nodeID[1] = (byte)(((((areaIndex + 1) << 4) & 0xF0) + 1));
 
             // データ情報
-            blockData = global::FeliCaProxyService.Utils.String.Hex2Bytes(data);
+            blockData = Utils.String.Hex2Bytes(data);
 
             byte[] IDm = felica.CardIDm;
-            if ( ! felica.RwWriteBlockWithoutEncryption(IDm, (byte)1,
-                                                        nodeID, (byte)4,
+            if ( ! felica.RwWriteBlockWithoutEncryption(IDm, 1,
+                                                        nodeID, 4,
                                                         block_list, blockData, statusFlag1, statusFlag2) )
             {
                 return false;
@@ -518,8 +518,8 @@ namespace FeliCaProxyService.Access
             nodeID[1] = (byte)(((((areaIndex + 1) << 4) & 0xF0) + 1));
 
             byte[] IDm = felica.CardIDm;
-            if (!felica.RwReadBlockWithoutEncryption(IDm, (byte)1,
-                                                        nodeID, (byte)4,
+            if (!felica.RwReadBlockWithoutEncryption(IDm, 1,
+                                                        nodeID, 4,
                                                         block_list, statusFlag1, statusFlag2, ref numNodes, blockData))
             {
                 return false;

@@ -122,9 +122,8 @@ namespace FeliCaProxyService.Thread
                 {
                     FeliCaApi.ReleaseInstance();
                 }
-                catch (FeliCaProxyServiceException eFeliCaProxyServiceException)
+                catch (FeliCaProxyServiceException)
                 {
-                    string s = eFeliCaProxyServiceException.Message;
                 }
 
             }

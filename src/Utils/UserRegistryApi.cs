@@ -27,7 +27,7 @@ namespace FeliCaProxyService.Utils
                 {
                     nRtn = Marshal.GetLastWin32Error();
                     // ERROR_INSUFFICIENT_BUFFER または ERROR_INVALID_FLAGS
-                    if (nRtn == 122 || nRtn == 1004) 
+                    if (nRtn == Win32.ERROR_INSUFFICIENT_BUFFER || nRtn == Win32.ERROR_INVALID_FLAGS) 
                     {
                         sid = new byte[sidLenght];
                         refDomain.EnsureCapacity((int)refDomainLenght);

@@ -1,5 +1,3 @@
-using System.Web;
-
 using System.Xml;
 using System.Xml.Schema;
 using System.Xml.Serialization;
@@ -19,7 +17,7 @@ namespace FeliCaProxyService.Xml
         }
         public void Open(string target)
         {
-            returnXmlString = "" +
+            returnXmlString =
                 "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n" +
                 "<felica_sdk_for_air>\n" +
                 "<target>" + target +"</target>\n";

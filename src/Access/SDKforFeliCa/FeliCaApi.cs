@@ -3766,9 +3766,8 @@ namespace FeliCaProxyService.Access.SDKforFeliCa
                     }
                     return true;
                 }
-                catch (FeliCaProxyServiceException ex)
+                catch (FeliCaProxyServiceException)
                 {
-                    string msg = ex.Message;
                     ret = false;
                 }
             }
@@ -3786,9 +3785,8 @@ namespace FeliCaProxyService.Access.SDKforFeliCa
                 {
                     dispose_library();
                 }
-                catch (FeliCaProxyServiceException ex)
+                catch (FeliCaProxyServiceException)
                 {
-                    string msg = ex.Message;
                 }
             }
         }
@@ -4506,11 +4504,11 @@ namespace FeliCaProxyService.Access.SDKforFeliCa
         /// <returns>bool</returns>
         public Boolean RwReadBlockWithoutEncryption(byte[] ucaCardIDm, byte ucNumberOfServices, byte[] ucaServiceCodeList, int iNumberOfBlocks, byte[] ucaBlockList, byte[] ucaStatusFlag1, byte[] ucaStatusFlag2, ref int iResultNumberOfBlocks, byte[] ucaBlockData)
         {
-            byte[] ucaResultNumberOfBlocks1 = new byte[1];
+            byte[] ucaResultNumberOfBlocks = new byte[1];
 
             lock (thisLock)
             {
-                if (rw_read_block_without_encryption(ucaCardIDm, ucNumberOfServices, ucaServiceCodeList, (byte)iNumberOfBlocks, ucaBlockList, ucaStatusFlag1, ucaStatusFlag2, ucaResultNumberOfBlocks1, ucaBlockData) == 0)
+                if (rw_read_block_without_encryption(ucaCardIDm, ucNumberOfServices, ucaServiceCodeList, (byte)iNumberOfBlocks, ucaBlockList, ucaStatusFlag1, ucaStatusFlag2, ucaResultNumberOfBlocks, ucaBlockData) == 0)
                 {
                     GetLastErrorTypes(felicaError, rwError);
                     return false;
@@ -4518,12 +4516,11 @@ namespace FeliCaProxyService.Access.SDKforFeliCa
 
                 if (ucaStatusFlag1[0] != 0 || ucaStatusFlag2[0] != 0)
                 {
-                    string sLog = "ReadBblockWithoutEncryption Error -- status flag1 (0x" + ucaStatusFlag1[0].ToString("x2") + "), status flag2 (0x" + ucaStatusFlag2[0].ToString("x2") + ")";
                     GetLastErrorTypes(felicaError, rwError);
                     return false;
                 }
 
-                iResultNumberOfBlocks = (int)ucaResultNumberOfBlocks1[0];
+                iResultNumberOfBlocks = ucaResultNumberOfBlocks[0];
             }
             return true;
         }
@@ -4552,7 +4549,6 @@ namespace FeliCaProxyService.Access.SDKforFeliCa
 
                 if (ucaStatusFlag1[0] != 0)
                 {
-                    string sLog = "FeliCaWriteBlockWithoutEncryption Error -- status flag1 (0x" + ucaStatusFlag1[0].ToString("x2") + ")";
                     GetLastErrorTypes(felicaError, rwError);
                     return false;
                 }
@@ -4564,13 +4560,13 @@ namespace FeliCaProxyService.Access.SDKforFeliCa
         /// RwGetContainerIssueInformation
         /// </summary>
         /// <param name="ucaCardIDm">ucaCardIDm</param>
-        /// <param name="ucaContainerIssueInformaion">ucaContainerIssueInformaion</param>
+        /// <param name="ucaContainerIssueInformation">ucaContainerIssueInformation</param>
         /// <returns>bool</returns>
-        public Boolean RwGetContainerIssueInformation(byte[] ucaCardIDm, byte[] ucaContainerIssueInformaion)
+        public Boolean RwGetContainerIssueInformation(byte[] ucaCardIDm, byte[] ucaContainerIssueInformation)
         {
             lock (thisLock)
             {
-                if (rw_get_container_issue_information(ucaCardIDm, ucaContainerIssueInformaion) == 0)
+                if (rw_get_container_issue_information(ucaCardIDm, ucaContainerIssueInformation) == 0)
                 {
                     GetLastErrorTypes(felicaError, rwError);
                     return false;
@@ -4818,15 +4814,15 @@ namespace FeliCaProxyService.Access.SDKforFeliCa
         /// <summary>
         /// GetLastErrorString
         /// </summary>
-        /// <param name="iErroNo">iErroNo</param>
-        /// <returns>bool</returns>
-        public string GetLastErrorString(int iErroNo)
+        /// <param name="iErrorNo">iErrorNo</param>
+        /// <returns>string</returns>
+        public string GetLastErrorString(int iErrorNo)
         {
             string sErrorMsg;
 
             lock (thisLock)
             {
-                sErrorMsg = (string)errTbl[iErroNo];
+                sErrorMsg = (string)errTbl[iErrorNo];
             }
 
             return sErrorMsg;
@@ -4835,7 +4831,7 @@ namespace FeliCaProxyService.Access.SDKforFeliCa
         /// <summary>
         /// GetLastErrorString
         /// </summary>
-        /// <returns>bool</returns>
+        /// <returns>string</returns>
         private string GetLastErrorString()
         {
             int[] iaFeliCaErr;

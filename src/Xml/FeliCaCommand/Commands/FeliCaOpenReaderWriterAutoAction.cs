@@ -1,5 +1,4 @@
 using System.Xml.Serialization;
-using FeliCaProxyService.Access.SDKforFeliCa;
 
 namespace FeliCaProxyService.Xml.FeliCaCommand.Commands
 {

@@ -1,4 +1,3 @@
-using FeliCaProxyService.Xml.FeliCaCommand.Commands;
 using System.Xml.Serialization;
 
 namespace FeliCaProxyService.Xml.FeliCaCommand.Commands

@@ -1,5 +1,4 @@
 using System.Xml.Serialization;
-using FeliCaProxyService.Xml.FeliCaCommand.Mobile;
 
 namespace FeliCaProxyService.Xml.FeliCaCommand.Mobile
 {

@@ -1,6 +1,4 @@
-using System.Collections.Generic;
 using System.Xml.Serialization;
-using FeliCaProxyService.Access.SDKforFeliCa;
 
 namespace FeliCaProxyService.Xml.FeliCaCommand.NFCType3Tag
 {
