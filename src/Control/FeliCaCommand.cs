@@ -1,5 +1,6 @@
 using System;
 
+using FeliCaProxyService.Access.Command;
 using FeliCaProxyService.Access.SDKforFeliCa;
 using FeliCaProxyService.Xml;
 using FeliCaProxyService.Xml.FeliCaCommand.Commands;
@@ -93,9 +94,9 @@ namespace FeliCaProxyService.Control
 			XmlAction simpleXML = (XmlAction)Utils.Xml.DeserializeFromXml(typeof(XmlAction), xmlRequestString);
 			accessError = false;
 
-			if (simpleXML.function_name != "start_auto_polling"
-				&& simpleXML.function_name != "stop_auto_polling"
-				&& simpleXML.function_name != "transaction_lock")
+			if (simpleXML.function_name != AsyncPolling.START
+				&& simpleXML.function_name != AsyncPolling.STOP
+				&& simpleXML.function_name != Transaction.LOCK)
 			{
 				if (Utils.TransactionLock.GetInstance().IsExistLockOtherThread(Owner))
 				{
@@ -107,16 +108,16 @@ namespace FeliCaProxyService.Control
 			string res = "";
 			switch (simpleXML.function_name)
 			{
-				case "start_auto_polling":
+				case AsyncPolling.START:
 					res = StartAsyncPolling();
 					break;
-				case "stop_auto_polling":
+				case AsyncPolling.STOP:
 					res = StopAsyncPolling();
 					break;
-				case "transaction_lock":
+				case Transaction.LOCK:
 					res = TransactionLock();
 					break;
-				case "transaction_unlock":
+				case Transaction.UNLOCK:
 					res = TransactionUnlock();
 					break;
 				default:
@@ -167,7 +168,6 @@ namespace FeliCaProxyService.Control
 			catch (FeliCaProxyServiceException e)
 			{
 				errCode = e.ErrCode;
-				string errMessage = e.Message;
 				ret = false;
 			}
 
@@ -266,10 +266,10 @@ namespace FeliCaProxyService.Control
 			if (status.Status == "card_find")
 			{
 				// 検出したカードのシステムコードを取得
-				ushort rhs = ushort.Parse(status.SystemCode, System.Globalization.NumberStyles.AllowHexSpecifier);
+				ushort detectedSystemCode = ushort.Parse(status.SystemCode, System.Globalization.NumberStyles.AllowHexSpecifier);
 				// ユーザ指定システムコードがワイルドカードでない場合
-				ushort lhs = ushort.Parse(this.searchSystemCode, System.Globalization.NumberStyles.AllowHexSpecifier);
-				if (lhs != ushort.MaxValue)
+				ushort requestedSystemCode = ushort.Parse(this.searchSystemCode, System.Globalization.NumberStyles.AllowHexSpecifier);
+				if (requestedSystemCode != ushort.MaxValue)
 				{
 					FeliCaApi api = FeliCaApi.GetInstance();
 

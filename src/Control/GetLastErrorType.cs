@@ -15,14 +15,14 @@ namespace FeliCaProxyService.Control
                 = (FeliCaGetLastErrorTypeRequestAction)Utils.Xml.DeserializeFromXml(typeof(FeliCaGetLastErrorTypeRequestAction), xmlRequestString);
 
             FeliCaApi api = FeliCaApi.GetInstance();
-            int[] Type = new int[1];
-            bool ret = api.GetLastErrorType(ref Type);
+            int[] errorType = new int[1];
+            bool ret = api.GetLastErrorType(ref errorType);
 
             FeliCaGetLastErrorTypeResonseAction resXML = new FeliCaGetLastErrorTypeResonseAction();
 
             if (ret)
             {
-                resXML.responses.error_type = string.Format("{0}", Type[0]);
+                resXML.responses.error_type = string.Format("{0}", errorType[0]);
                 resXML.status = "true";
             }
             else

@@ -18,21 +18,21 @@ namespace FeliCaProxyService.Control
             int[] RwError = new int[1];
             bool result = felica.GetLastErrorTypes(FelicaError, RwError);
 
-            FeliCaGetLastErrorTypesResonseAction ResonseAction = new FeliCaGetLastErrorTypesResonseAction();
+            FeliCaGetLastErrorTypesResonseAction responseAction = new FeliCaGetLastErrorTypesResonseAction();
             if ( result )
             {
-                ResonseAction.responses.felica_error_type = string.Format("{0}", FelicaError[0]);
-                ResonseAction.responses.rw_error_type = string.Format("{0}", RwError[0]);
-                ResonseAction.status = "true";
+                responseAction.responses.felica_error_type = string.Format("{0}", FelicaError[0]);
+                responseAction.responses.rw_error_type = string.Format("{0}", RwError[0]);
+                responseAction.status = "true";
             }
             else
             {
-                ResonseAction.status = "false";
-                ResonseAction.responses.error_code = string.Format("{0},{1},{2}", felica.felicaError[0], felica.rwError[0], 0);
+                responseAction.status = "false";
+                responseAction.responses.error_code = string.Format("{0},{1},{2}", felica.felicaError[0], felica.rwError[0], 0);
             }
 
             // レスポンス Serialize
-            string xmlResponseString = Utils.Xml.SerializeToXml(typeof(FeliCaGetLastErrorTypesResonseAction), ResonseAction);
+            string xmlResponseString = Utils.Xml.SerializeToXml(typeof(FeliCaGetLastErrorTypesResonseAction), responseAction);
             xmlResponseString = Utils.Xml.RemoveXmlDeclaration(xmlResponseString);
             xmlResponseString = Utils.Xml.RemoveXmlScheme(xmlResponseString);
             xmlResponseString = xmlResponseString + "\n";

@@ -16,19 +16,19 @@ namespace FeliCaProxyService.Control
 
             version = new byte[255];
             bool ret = api.GetVersionInformation(ref version);
-            FeliCaGetVersionInformationReponseAction reponseAction = new FeliCaGetVersionInformationReponseAction();
+            FeliCaGetVersionInformationReponseAction responseAction = new FeliCaGetVersionInformationReponseAction();
             if (ret)
             {
-                reponseAction.responses.version_information = Utils.Byte.Byte2ShiftJIS(version);
-                reponseAction.status = "true";
+                responseAction.responses.version_information = Utils.Byte.Byte2ShiftJIS(version);
+                responseAction.status = "true";
             }
             else
             {
-                reponseAction.status = "false";
-                reponseAction.responses.error_code = string.Format("{0},{1},{2}",
+                responseAction.status = "false";
+                responseAction.responses.error_code = string.Format("{0},{1},{2}",
                                                         api.felicaError[0], api.rwError[0], "0");
             }
-            string xmlResponseString = Utils.Xml.SerializeToXml(typeof(FeliCaGetVersionInformationReponseAction), reponseAction);
+            string xmlResponseString = Utils.Xml.SerializeToXml(typeof(FeliCaGetVersionInformationReponseAction), responseAction);
             xmlResponseString = Utils.Xml.RemoveXmlDeclaration(xmlResponseString);
             xmlResponseString = Utils.Xml.RemoveXmlScheme(xmlResponseString);
             return (xmlResponseString + "\n");

@@ -13,10 +13,10 @@ namespace FeliCaProxyService.Control
 
             MobileFeliCa ctrl = new MobileFeliCa();
             IAppliParameter p = new IAppliParameter(action.parameters.url, action.parameters.adf);
-            bool boo = ctrl.Execute(p);
+            bool success = ctrl.Execute(p);
 
             MobileFeliCaIappliResponseAction responseAction = new MobileFeliCaIappliResponseAction();
-            if (boo)
+            if (success)
             {
                 responseAction.status = "true";
             }

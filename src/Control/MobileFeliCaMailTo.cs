@@ -13,10 +13,10 @@ namespace FeliCaProxyService.Control
 
             MobileFeliCa ctrl = new MobileFeliCa();
             MailToParameter p = new MailToParameter(action.parameters.to, action.parameters.cc, action.parameters.subject, action.parameters.body, action.parameters.popup);
-            bool boo = ctrl.Execute(p);
+            bool success = ctrl.Execute(p);
 
             MobileFeliCaMailToResponseAction responseAction = new MobileFeliCaMailToResponseAction();
-            if (boo)
+            if (success)
             {
                 responseAction.status = "true";
             }

@@ -17,11 +17,11 @@ namespace FeliCaProxyService.Control
             MobileFeliCa ctrl = new MobileFeliCa();
             string url = action.parameters.url;
             WebToParameter p = new WebToParameter(url);
-            bool boo = ctrl.Execute(p);
+            bool success = ctrl.Execute(p);
 
             // Request status to xml.
             MobileFeliCaWebToResponseAction responseAction = new MobileFeliCaWebToResponseAction();
-            if (boo)
+            if (success)
             {
                 responseAction.status = "true";
             }

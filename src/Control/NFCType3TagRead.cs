@@ -37,12 +37,12 @@ namespace FeliCaProxyService.Control
                 CheckServiceCodeList(NumberOfServices, ServiceCodeList);
                 byte NumberOfBlocks = 1;
                 byte[] StatusFlag1 = new byte[1];
-                byte[] StatusFlat2 = new byte[1];
+                byte[] StatusFlag2 = new byte[1];
                 int ResultNumberOfBlocks = 0;
-                byte[] gData15 = new byte[24 * 16];
+                byte[] BlockData = new byte[24 * 16];
 
                 // カードデータの読み込み
-                ret = ReadBlock8000(CardIDm, ServiceCodeList, ref gData15);
+                ret = ReadBlock8000(CardIDm, ServiceCodeList, ref BlockData);
 
                 if (ret == false)
                 {
@@ -52,16 +52,16 @@ namespace FeliCaProxyService.Control
                 else
                 {
                     // データチェックサム検査
-                    if (CheckUserBlockCheckSum(gData15) == false)
+                    if (CheckUserBlockCheckSum(BlockData) == false)
                     {
                         throw new Utils.FeliCaProxyServiceException(999005, "nfc type3 tag illegal checksum.");
                     }
-                    UInt32 actualLength = GetActualLength(gData15);
+                    UInt32 actualLength = GetActualLength(BlockData);
 
-                    NumberOfServices = (byte)byte.Parse(requestData.parameters.number_of_services);
+                    NumberOfServices = byte.Parse(requestData.parameters.number_of_services);
                     ServiceCodeList = Utils.String.Hex2Bytes(requestData.parameters.service_code_list);
                     CheckServiceCodeList(NumberOfServices, ServiceCodeList);
-                    NumberOfBlocks = (byte)byte.Parse(requestData.parameters.number_of_blocks);
+                    NumberOfBlocks = byte.Parse(requestData.parameters.number_of_blocks);
                     byte[] currentBlockList = Utils.String.Hex2Bytes(requestData.parameters.block_list);
                     int totalNumberOfBlocks = 0;
 
@@ -75,13 +75,13 @@ namespace FeliCaProxyService.Control
                         {
                             throw new ArgumentException("block_list is shorter than number_of_blocks.");
                         }
-                        ret = felica.RwReadBlockWithoutEncryption(CardIDm, NumberOfServices, ServiceCodeList, readNumber, currentBlockList_area, StatusFlag1, StatusFlat2, ref ResultNumberOfBlocks, gData15);
+                        ret = felica.RwReadBlockWithoutEncryption(CardIDm, NumberOfServices, ServiceCodeList, readNumber, currentBlockList_area, StatusFlag1, StatusFlag2, ref ResultNumberOfBlocks, BlockData);
                         if (ret == false)
                         {
                             // 途中で失敗したら抜ける
                             break;
                         }
-                        responseData.responses.block_data += Utils.Byte.Byte2String(gData15, (16 * readNumber));
+                        responseData.responses.block_data += Utils.Byte.Byte2String(BlockData, (16 * readNumber));
                         totalNumberOfBlocks += ResultNumberOfBlocks;
                     }
 
@@ -92,7 +92,7 @@ namespace FeliCaProxyService.Control
 
                         responseData.responses.card_idm = Utils.Byte.Byte2String(felica.CardIDm);
                         responseData.responses.card_pmm = Utils.Byte.Byte2String(felica.CardPMm);
-                        responseData.responses.status_flag = System.String.Format("{0},{1}", StatusFlag1[0], StatusFlat2[0]);
+                        responseData.responses.status_flag = System.String.Format("{0},{1}", StatusFlag1[0], StatusFlag2[0]);
                         responseData.responses.result_number_of_blocks = System.String.Format("{0}", totalNumberOfBlocks);
                         responseData.responses.actual_block_data_size = System.String.Format("{0}", actualLength);
                     }

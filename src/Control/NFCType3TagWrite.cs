@@ -148,10 +148,7 @@ namespace FeliCaProxyService.Control
 
             byte[] block_list = new byte[2] { 0x80, 0x00 };
 
-            bool status;
-            status = FeliCaApi.GetInstance().RwWriteBlockWithoutEncryption(idm, 1, service_code_list, 1, block_list, data_checksum, status_1, status_2);
-
-            return status;
+            return FeliCaApi.GetInstance().RwWriteBlockWithoutEncryption(idm, 1, service_code_list, 1, block_list, data_checksum, status_1, status_2);
         }
     }
 }

@@ -23,8 +23,8 @@ namespace FeliCaProxyService.Control
             using (IntPtrMemory iptrCheckCardIDm = new IntPtrMemory(typeof(byte), 8))
             using (IntPtrMemory iptrRetCardIDm = new IntPtrMemory(typeof(byte), 8))
             using (IntPtrMemory iptrRetCardPMm = new IntPtrMemory(typeof(byte), 8))
-            using (IntPtrMemory iptrRetServiceCodeList = new IntPtrMemory(typeServiceCodeList, number_of_services))
-            using (IntPtrMemory iptrRetBlockList = new IntPtrMemory(typeof(byte), request_action.parameters.block_list.Length / 2))
+            using (IntPtrMemory iptrServiceCodeList = new IntPtrMemory(typeServiceCodeList, number_of_services))
+            using (IntPtrMemory iptrBlockList = new IntPtrMemory(typeof(byte), request_action.parameters.block_list.Length / 2))
             using (IntPtrMemory iptrStatusFlag1 = new IntPtrMemory(typeof(byte), 1))
             using (IntPtrMemory iptrStatusFlag2 = new IntPtrMemory(typeof(byte), 1))
             using (IntPtrMemory iptrResultNumberOfBlocks = new IntPtrMemory(typeof(byte), 1))
@@ -55,13 +55,13 @@ namespace FeliCaProxyService.Control
 
                 structInput.number_of_services = number_of_services;
 
-                iptrRetServiceCodeList.CopyByte(Utils.String.Hex2Bytes(request_action.parameters.service_code_list));
-                structInput.service_code_list = iptrRetServiceCodeList.Ptr;
+                iptrServiceCodeList.CopyByte(Utils.String.Hex2Bytes(request_action.parameters.service_code_list));
+                structInput.service_code_list = iptrServiceCodeList.Ptr;
 
                 structInput.number_of_blocks = number_of_blocks;
 
-                iptrRetBlockList.CopyByte(Utils.String.Hex2Bytes(request_action.parameters.block_list));
-                structInput.block_list = iptrRetBlockList.Ptr;
+                iptrBlockList.CopyByte(Utils.String.Hex2Bytes(request_action.parameters.block_list));
+                structInput.block_list = iptrBlockList.Ptr;
 
                 structOutput.status_flag_1 = iptrStatusFlag1.Ptr;
 

@@ -17,13 +17,13 @@ namespace FeliCaProxyService.Control
             FeliCaApi felicaApi = FeliCaApi.GetInstance();
             byte number_of_blocks = byte.Parse(feliCaPollingAndReadServiceWithoutEncryptionRequestAction.parameters.number_of_blocks);
             byte number_of_services = byte.Parse(feliCaPollingAndReadServiceWithoutEncryptionRequestAction.parameters.number_of_services);
-            int number_of_service_code_list_string = feliCaPollingAndReadServiceWithoutEncryptionRequestAction.parameters.service_code_list.Length;
+            int service_code_list_length = feliCaPollingAndReadServiceWithoutEncryptionRequestAction.parameters.service_code_list.Length;
 
-            Type type = number_of_services * 2 * 2 == number_of_service_code_list_string ? typeof(UInt16) : typeof(UInt64);
+            Type type = number_of_services * 2 * 2 == service_code_list_length ? typeof(UInt16) : typeof(UInt64);
             // 引数の変換
             using (IntPtrMemory temp_system_code = new IntPtrMemory(typeof(byte), 2))
-            using (IntPtrMemory temp_felica_idm = new IntPtrMemory(typeof(byte), 8))
-            using (IntPtrMemory temp_felica_idm2 = new IntPtrMemory(typeof(byte), 8))
+            using (IntPtrMemory temp_check_card_idm = new IntPtrMemory(typeof(byte), 8))
+            using (IntPtrMemory temp_card_idm = new IntPtrMemory(typeof(byte), 8))
             using (IntPtrMemory temp_felica_pmm = new IntPtrMemory(typeof(byte), 8))
             using (IntPtrMemory temp_service_code_list = new IntPtrMemory(type, number_of_services))
             using (IntPtrMemory temp_block_list = new IntPtrMemory(typeof(byte), feliCaPollingAndReadServiceWithoutEncryptionRequestAction.parameters.block_list.Length / 2))
@@ -35,7 +35,7 @@ namespace FeliCaProxyService.Control
                 structure_polling felicaPollingStructure = new structure_polling();
                 structure_card_information cardInformationStructure = new structure_card_information();
                 input_structure_read_block_without_encryption inputReadBlockWithoutEncryptionStructure = new input_structure_read_block_without_encryption();
-                output_structure_read_block_without_encryption readBlockWithoutEncryptionStructure = new output_structure_read_block_without_encryption();
+                output_structure_read_block_without_encryption outputReadBlockWithoutEncryptionStructure = new output_structure_read_block_without_encryption();
                 byte[] system_code_bytes = Utils.String.Hex2Bytes(feliCaPollingAndReadServiceWithoutEncryptionRequestAction.parameters.system_code);
                 CheckLength(system_code_bytes, 2, "system_code");
                 temp_system_code.CopyByte(system_code_bytes);
@@ -43,17 +43,17 @@ namespace FeliCaProxyService.Control
                 felicaPollingStructure.time_slot = byte.Parse(feliCaPollingAndReadServiceWithoutEncryptionRequestAction.parameters.time_slot);
 
 
-                cardInformationStructure.card_idm = temp_felica_idm2.Ptr;
+                cardInformationStructure.card_idm = temp_card_idm.Ptr;
                 cardInformationStructure.card_pmm = temp_felica_pmm.Ptr;
 
                 if (feliCaPollingAndReadServiceWithoutEncryptionRequestAction.parameters.check_card_idm.Length == 0)
-                    inputReadBlockWithoutEncryptionStructure.card_idm = temp_felica_idm.Ptr;
+                    inputReadBlockWithoutEncryptionStructure.card_idm = temp_check_card_idm.Ptr;
                 else
                 {
                     byte[] check_card_idm_bytes = Utils.String.Hex2Bytes(feliCaPollingAndReadServiceWithoutEncryptionRequestAction.parameters.check_card_idm);
                     CheckLength(check_card_idm_bytes, 8, "check_card_idm");
-                    temp_felica_idm.CopyByte(check_card_idm_bytes);
-                    inputReadBlockWithoutEncryptionStructure.card_idm = temp_felica_idm.Ptr;
+                    temp_check_card_idm.CopyByte(check_card_idm_bytes);
+                    inputReadBlockWithoutEncryptionStructure.card_idm = temp_check_card_idm.Ptr;
                 }
 
                 inputReadBlockWithoutEncryptionStructure.number_of_services = number_of_services;
@@ -65,21 +65,21 @@ namespace FeliCaProxyService.Control
                 temp_block_list.CopyByte(Utils.String.Hex2Bytes(feliCaPollingAndReadServiceWithoutEncryptionRequestAction.parameters.block_list));
                 inputReadBlockWithoutEncryptionStructure.block_list = temp_block_list.Ptr;
 
-                readBlockWithoutEncryptionStructure.status_flag_1 = temp_status_flag_1.Ptr;
-                readBlockWithoutEncryptionStructure.status_flag_2 = temp_status_flag_2.Ptr;
-                readBlockWithoutEncryptionStructure.result_number_of_blocks = temp_result_number_of_blocks.Ptr;
-                readBlockWithoutEncryptionStructure.block_data = temp_block_data.Ptr;
+                outputReadBlockWithoutEncryptionStructure.status_flag_1 = temp_status_flag_1.Ptr;
+                outputReadBlockWithoutEncryptionStructure.status_flag_2 = temp_status_flag_2.Ptr;
+                outputReadBlockWithoutEncryptionStructure.result_number_of_blocks = temp_result_number_of_blocks.Ptr;
+                outputReadBlockWithoutEncryptionStructure.block_data = temp_block_data.Ptr;
 
 
                 // 実行
-                bool executed_result = felicaApi.PollingAndReadServiceWithoutEncryption(ref felicaPollingStructure, ref inputReadBlockWithoutEncryptionStructure, ref cardInformationStructure, ref readBlockWithoutEncryptionStructure);
+                bool executed_result = felicaApi.PollingAndReadServiceWithoutEncryption(ref felicaPollingStructure, ref inputReadBlockWithoutEncryptionStructure, ref cardInformationStructure, ref outputReadBlockWithoutEncryptionStructure);
                 // レスポンスクラスに結果を保存
                 FeliCaPollingAndReadServiceWithoutEncryptionResponseAction feliCaPollingAndReadServiceWithoutEncryptionResponseAction = new FeliCaPollingAndReadServiceWithoutEncryptionResponseAction();
                 if (executed_result == true)
                 {
                     feliCaPollingAndReadServiceWithoutEncryptionResponseAction.status = "true";
 
-                    feliCaPollingAndReadServiceWithoutEncryptionResponseAction.responses.card_idm = Utils.Byte.Byte2String(temp_felica_idm2.GetByte(8));
+                    feliCaPollingAndReadServiceWithoutEncryptionResponseAction.responses.card_idm = Utils.Byte.Byte2String(temp_card_idm.GetByte(8));
                     feliCaPollingAndReadServiceWithoutEncryptionResponseAction.responses.card_pmm = Utils.Byte.Byte2String(temp_felica_pmm.GetByte(8));
                     feliCaPollingAndReadServiceWithoutEncryptionResponseAction.responses.result_number_of_blocks = Utils.Byte.Byte2String(temp_result_number_of_blocks.GetByte(1));
                     feliCaPollingAndReadServiceWithoutEncryptionResponseAction.responses.block_data = Utils.Byte.Byte2String(temp_block_data.GetByte(temp_result_number_of_blocks.GetByte(1)[0] * 16));

@@ -21,28 +21,28 @@ namespace FeliCaProxyService.Control
             using (Utils.IntPtrMemory sysCodeList = new Utils.IntPtrMemory(typeof(UInt16), 255))
             {
                 structure_polling pStructurePolling = new structure_polling();
-                input_structure_request_system_code pInSructReqSysCode = new input_structure_request_system_code();
-                structure_card_information pStructCardInfAddOn = new structure_card_information();
-                output_structure_request_system_code pOutSructReqSysCode = new output_structure_request_system_code();
+                input_structure_request_system_code pInStructReqSysCode = new input_structure_request_system_code();
+                structure_card_information pStructCardInf = new structure_card_information();
+                output_structure_request_system_code pOutStructReqSysCode = new output_structure_request_system_code();
 
                 systemCode.CopyByte(Utils.String.Hex2Bytes(requestData.parameters.system_code));
                 pStructurePolling.system_code = systemCode.Ptr;
                 pStructurePolling.time_slot = byte.Parse(requestData.parameters.time_slot);
                 if (requestData.parameters.check_card_idm.Length == 0)
                 {
-                    pInSructReqSysCode.card_idm = checkIdm.Ptr;
+                    pInStructReqSysCode.card_idm = checkIdm.Ptr;
                 }
                 else
                 {
                     checkIdm.CopyByte(Utils.String.Hex2Bytes(requestData.parameters.check_card_idm));
-                    pInSructReqSysCode.card_idm = checkIdm.Ptr;
+                    pInStructReqSysCode.card_idm = checkIdm.Ptr;
                 }
-                pStructCardInfAddOn.card_idm = idm.Ptr;
-                pStructCardInfAddOn.card_pmm = pmm.Ptr;
-                pOutSructReqSysCode.number_of_system_codes = 0;
-                pOutSructReqSysCode.system_code_list = sysCodeList.Ptr;
+                pStructCardInf.card_idm = idm.Ptr;
+                pStructCardInf.card_pmm = pmm.Ptr;
+                pOutStructReqSysCode.number_of_system_codes = 0;
+                pOutStructReqSysCode.system_code_list = sysCodeList.Ptr;
 
-                bool ret = felica.PollingAndRequestSystemCode(ref pStructurePolling, ref pInSructReqSysCode, ref pStructCardInfAddOn, ref pOutSructReqSysCode);
+                bool ret = felica.PollingAndRequestSystemCode(ref pStructurePolling, ref pInStructReqSysCode, ref pStructCardInf, ref pOutStructReqSysCode);
 
                 // 応答文字列作成
                 FeliCaPollingAndRequestSystemCodeResponseAction responseData = new FeliCaPollingAndRequestSystemCodeResponseAction();
@@ -51,7 +51,7 @@ namespace FeliCaProxyService.Control
                     responseData.status = "true";
                     responseData.responses.card_idm = Utils.Byte.Byte2String(idm.GetByte(8));
                     responseData.responses.card_pmm = Utils.Byte.Byte2String(pmm.GetByte(8));
-                    byte noOfSysCode = pOutSructReqSysCode.number_of_system_codes;
+                    byte noOfSysCode = pOutStructReqSysCode.number_of_system_codes;
                     byte[] outSysCodeList = sysCodeList.GetByte(noOfSysCode * 2);
                     responseData.responses.number_of_system_codes = System.String.Format("{0}", noOfSysCode);
                     responseData.responses.system_code_list = Utils.Byte.Byte2String(outSysCodeList);

@@ -12,8 +12,8 @@ namespace FeliCaProxyService.Control
         {
             FeliCaPollingAndWriteBlockWithoutEncryptionRequestAction requestAction = (FeliCaPollingAndWriteBlockWithoutEncryptionRequestAction)Utils.Xml.DeserializeFromXml(typeof(FeliCaPollingAndWriteBlockWithoutEncryptionRequestAction), xmlRequestString);
             FeliCaApi api = FeliCaApi.GetInstance();
-            structure_polling structIN = new structure_polling();
-            structure_card_information structID = new structure_card_information();
+            structure_polling structPolling = new structure_polling();
+            structure_card_information structCardInformation = new structure_card_information();
             input_structure_write_block_without_encryption inputStruct = new input_structure_write_block_without_encryption();
             output_structure_write_block_without_encryption outputStruct = new output_structure_write_block_without_encryption();
 
@@ -36,14 +36,13 @@ namespace FeliCaProxyService.Control
             using (IntPtrMemory block_listPtr = new IntPtrMemory(typeof(byte), requestAction.parameters.block_list.Length / 2))
             using (IntPtrMemory status_flag_1Ptr = new IntPtrMemory(typeof(byte), 1))
             using (IntPtrMemory status_flag_2Ptr = new IntPtrMemory(typeof(byte), 1))
-            using (IntPtrMemory block_data_lengthPtr = new IntPtrMemory(typeof(byte), 1))
             using (IntPtrMemory block_dataPtr = new IntPtrMemory(typeof(byte), 16 * number_of_blocks))
             {
                 system_codePtr.CopyByte(Utils.String.Hex2Bytes(requestAction.parameters.system_code));
-                structIN.system_code = system_codePtr.Ptr;
-                structIN.time_slot = byte.Parse(requestAction.parameters.time_slot);
-                structID.card_idm = card_idmPtr.Ptr;
-                structID.card_pmm = card_pmmPtr.Ptr;
+                structPolling.system_code = system_codePtr.Ptr;
+                structPolling.time_slot = byte.Parse(requestAction.parameters.time_slot);
+                structCardInformation.card_idm = card_idmPtr.Ptr;
+                structCardInformation.card_pmm = card_pmmPtr.Ptr;
 
                 if (requestAction.parameters.check_card_idm.Length == 0)
                 {
@@ -66,31 +65,31 @@ namespace FeliCaProxyService.Control
                 outputStruct.status_flag_1 = status_flag_1Ptr.Ptr;
                 outputStruct.status_flag_2 = status_flag_2Ptr.Ptr;
 
-                bool ret = api.PollingAndWriteBlockWithoutEncryption(ref structIN, ref inputStruct, ref structID, ref outputStruct);
-                FeliCaPollingAndWriteBlockWithoutEncryptionResponseAction reponseAction = new FeliCaPollingAndWriteBlockWithoutEncryptionResponseAction();
+                bool ret = api.PollingAndWriteBlockWithoutEncryption(ref structPolling, ref inputStruct, ref structCardInformation, ref outputStruct);
+                FeliCaPollingAndWriteBlockWithoutEncryptionResponseAction responseAction = new FeliCaPollingAndWriteBlockWithoutEncryptionResponseAction();
                 if (ret)
                 {
-                    reponseAction.status = "true";
-                    reponseAction.responses.card_idm = Utils.Byte.Byte2String(card_idmPtr.GetByte(8));
-                    reponseAction.responses.card_pmm = Utils.Byte.Byte2String(card_pmmPtr.GetByte(8));
-                    reponseAction.responses.block_data = Utils.Byte.Byte2String(block_dataPtr.GetByte(16 * number_of_blocks));
-                    reponseAction.responses.status_flag = string.Format("{0},{1}",
+                    responseAction.status = "true";
+                    responseAction.responses.card_idm = Utils.Byte.Byte2String(card_idmPtr.GetByte(8));
+                    responseAction.responses.card_pmm = Utils.Byte.Byte2String(card_pmmPtr.GetByte(8));
+                    responseAction.responses.block_data = Utils.Byte.Byte2String(block_dataPtr.GetByte(16 * number_of_blocks));
+                    responseAction.responses.status_flag = string.Format("{0},{1}",
                                                             status_flag_1Ptr.GetByte(1)[0], status_flag_2Ptr.GetByte(1)[0]);
                 }
                 else
                 {
-                    reponseAction.status = "false";
-                    reponseAction.responses.error_code = string.Format("{0},{1},{2}",
+                    responseAction.status = "false";
+                    responseAction.responses.error_code = string.Format("{0},{1},{2}",
                                                                     api.felicaError[0], api.rwError[0], "0");
                 }
-                reponseAction.responses.system_code = requestAction.parameters.system_code;
-                reponseAction.responses.time_slot = requestAction.parameters.time_slot;
-                reponseAction.responses.check_card_idm = requestAction.parameters.check_card_idm;
-                reponseAction.responses.number_of_services = requestAction.parameters.number_of_services;
-                reponseAction.responses.service_code_list = requestAction.parameters.service_code_list;
-                reponseAction.responses.number_of_blocks = requestAction.parameters.number_of_blocks;
-                reponseAction.responses.block_list = requestAction.parameters.block_list;
-                string xmlResponseString = Utils.Xml.SerializeToXml(typeof(FeliCaPollingAndWriteBlockWithoutEncryptionResponseAction), reponseAction);
+                responseAction.responses.system_code = requestAction.parameters.system_code;
+                responseAction.responses.time_slot = requestAction.parameters.time_slot;
+                responseAction.responses.check_card_idm = requestAction.parameters.check_card_idm;
+                responseAction.responses.number_of_services = requestAction.parameters.number_of_services;
+                responseAction.responses.service_code_list = requestAction.parameters.service_code_list;
+                responseAction.responses.number_of_blocks = requestAction.parameters.number_of_blocks;
+                responseAction.responses.block_list = requestAction.parameters.block_list;
+                string xmlResponseString = Utils.Xml.SerializeToXml(typeof(FeliCaPollingAndWriteBlockWithoutEncryptionResponseAction), responseAction);
                 xmlResponseString = Utils.Xml.RemoveXmlDeclaration(xmlResponseString);
                 xmlResponseString = Utils.Xml.RemoveXmlScheme(xmlResponseString);
                 return (xmlResponseString + "\n");

@@ -30,7 +30,6 @@ namespace FeliCaProxyService.Control
             using (Utils.IntPtrMemory serviceCodeListStructPtr = new Utils.IntPtrMemory(type, numberOfServices))
             using (Utils.IntPtrMemory statusFlag1StructPtr = new Utils.IntPtrMemory(typeof(byte), 0x01))
             using (Utils.IntPtrMemory statusFlag2StructPtr = new Utils.IntPtrMemory(typeof(byte), 0x01))
-            using (Utils.IntPtrMemory blockDataSizeStructPtr = new Utils.IntPtrMemory(typeof(byte), 0x01))
             using (Utils.IntPtrMemory blockDataStructPtr = new Utils.IntPtrMemory(typeof(byte), 16 * numberOfBlocks))
             using (Utils.IntPtrMemory blockListStructPtr = new Utils.IntPtrMemory(typeof(byte), request.parameters.block_list.Length / 0x02))
             {

@@ -18,13 +18,13 @@ namespace FeliCaProxyService.Control
 
             byte num_of_blocks = byte.Parse(reqXML.parameters.number_of_blocks);
             byte num_of_services = byte.Parse(reqXML.parameters.number_of_services);
-            Type type = (num_of_services * 2 * 2) == (int)reqXML.parameters.service_code_list.Length ? typeof(UInt16) : typeof(UInt64);
+            Type type = (num_of_services * 2 * 2) == reqXML.parameters.service_code_list.Length ? typeof(UInt16) : typeof(UInt64);
 
             using (IntPtrMemory card_idm = new IntPtrMemory(typeof(byte), 8))
             using (IntPtrMemory status_flag_1 = new IntPtrMemory(typeof(byte), 1))
             using (IntPtrMemory status_flag_2 = new IntPtrMemory(typeof(byte), 1))
             using (IntPtrMemory service_code_list = new IntPtrMemory(type, num_of_services))
-            using (IntPtrMemory block_list = new IntPtrMemory(typeof(byte), (int)reqXML.parameters.block_list.Length / 2))
+            using (IntPtrMemory block_list = new IntPtrMemory(typeof(byte), reqXML.parameters.block_list.Length / 2))
             using (IntPtrMemory result_number_of_blocks = new IntPtrMemory(typeof(byte), 1))
             using (IntPtrMemory block_data = new IntPtrMemory(typeof(byte), 16 * num_of_blocks))
             {

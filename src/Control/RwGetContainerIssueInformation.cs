@@ -18,15 +18,15 @@ namespace FeliCaProxyService.Control
 
             // 引数の変換
             byte[] idm = Utils.String.Hex2Bytes(rwGetContainerIssueInformationRequestAction.parameters.idm);
-            byte[] rw_result_container_issue_informaion = new byte[16];
+            byte[] rw_result_container_issue_information = new byte[16];
             // 実行
-            bool executed_result = felicaApi.RwGetContainerIssueInformation(idm,rw_result_container_issue_informaion);
+            bool executed_result = felicaApi.RwGetContainerIssueInformation(idm,rw_result_container_issue_information);
             // レスポンスクラスに結果を保存
             RwGetContainerIssueInformationResponseAction rwGetContainerIssueInformationResponseAction = new RwGetContainerIssueInformationResponseAction();
             if (executed_result == true)
             {
                 rwGetContainerIssueInformationResponseAction.status = "true";
-                rwGetContainerIssueInformationResponseAction.responses.container_issue_informaion = Utils.Byte.Byte2String(rw_result_container_issue_informaion);
+                rwGetContainerIssueInformationResponseAction.responses.container_issue_informaion = Utils.Byte.Byte2String(rw_result_container_issue_information);
             }
             else
             {

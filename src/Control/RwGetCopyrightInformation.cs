@@ -13,7 +13,7 @@ namespace FeliCaProxyService.Control
             RwGetCopyrightInformationRequestAction request_action = (RwGetCopyrightInformationRequestAction)
                 Utils.Xml.DeserializeFromXml(typeof(RwGetCopyrightInformationRequestAction), xmlRequestString);
 
-            // Get about version and client information.
+            // Get copyright information.
             FeliCaApi api = FeliCaApi.GetInstance();
             byte[] information = new byte[255];
             bool returnValue = api.RwGetCopyrightInformation(ref information);

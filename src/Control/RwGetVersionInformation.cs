@@ -19,20 +19,20 @@ namespace FeliCaProxyService.Control
             byte[] version = new byte[255];
             bool result = felica.RwGetVersionInformation( ref version );
 
-            RwGetVersionInformationReponseAction ResonseAction = new RwGetVersionInformationReponseAction();
+            RwGetVersionInformationReponseAction ResponseAction = new RwGetVersionInformationReponseAction();
             if ( result )
             {
-                ResonseAction.responses.version_information = Utils.Byte.Byte2ShiftJIS(version);
-                ResonseAction.status = "true";
+                ResponseAction.responses.version_information = Utils.Byte.Byte2ShiftJIS(version);
+                ResponseAction.status = "true";
             }
             else
             {
-                ResonseAction.status = "false";
-                ResonseAction.responses.error_code = string.Format("{0},{1},{2}", felica.felicaError[0], felica.rwError[0], 0);
+                ResponseAction.status = "false";
+                ResponseAction.responses.error_code = string.Format("{0},{1},{2}", felica.felicaError[0], felica.rwError[0], 0);
             }
 
             // レスポンス Serialize
-            string xmlResponseString = Utils.Xml.SerializeToXml(typeof(RwGetVersionInformationReponseAction), ResonseAction);
+            string xmlResponseString = Utils.Xml.SerializeToXml(typeof(RwGetVersionInformationReponseAction), ResponseAction);
             xmlResponseString = Utils.Xml.RemoveXmlDeclaration(xmlResponseString);
             xmlResponseString = Utils.Xml.RemoveXmlScheme(xmlResponseString);
             xmlResponseString = xmlResponseString + "\n";

@@ -23,9 +23,9 @@ namespace FeliCaProxyService.Control
             // FelicaCommand.RwReadBlockWithoutEncryption
             byte[] statusFlag1 = new byte[1];
             byte[] statusFlag2 = new byte[1];
-            int actualBlockDataSize = 0;
+            int resultNumberOfBlocks = 0;
             byte[] blockData = new byte[16 * 24];
-            bool status = api.RwReadBlockWithoutEncryption(idm, numberOfServices, serviceCodeList, numberOfBlocks, blockList, statusFlag1, statusFlag2, ref actualBlockDataSize, blockData);
+            bool status = api.RwReadBlockWithoutEncryption(idm, numberOfServices, serviceCodeList, numberOfBlocks, blockList, statusFlag1, statusFlag2, ref resultNumberOfBlocks, blockData);
 
             // FelicaCommandResponse
             RwReadBlockWithoutEncryptionResponseAction response = new RwReadBlockWithoutEncryptionResponseAction();
@@ -38,8 +38,8 @@ namespace FeliCaProxyService.Control
                 response.responses.service_code_list = request.parameters.service_code_list;
                 response.responses.number_of_blocks = request.parameters.number_of_blocks;
                 response.responses.block_list = request.parameters.block_list;
-                response.responses.result_number_of_blocks = string.Format("{0}", actualBlockDataSize);
-                response.responses.block_data = Utils.Byte.Byte2String(blockData, actualBlockDataSize * 16);
+                response.responses.result_number_of_blocks = string.Format("{0}", resultNumberOfBlocks);
+                response.responses.block_data = Utils.Byte.Byte2String(blockData, resultNumberOfBlocks * 16);
             }
             else
             {

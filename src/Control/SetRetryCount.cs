@@ -11,29 +11,29 @@ namespace FeliCaProxyService.Control
         public static string ExecuteCommand(string xmlRequestString )
         {
             // リクエストの解析
-            Xml.FeliCaCommand.Commands.FeliCaSetRetryCountRequestAction parameter = 
+            Xml.FeliCaCommand.Commands.FeliCaSetRetryCountRequestAction request = 
                 (Xml.FeliCaCommand.Commands.FeliCaSetRetryCountRequestAction)Utils.Xml.DeserializeFromXml(
                     typeof(Xml.FeliCaCommand.Commands.FeliCaSetRetryCountRequestAction),xmlRequestString);
 
             FeliCaApi api = FeliCaApi.GetInstance();
 
             // リトライ回数の設定命令を実行
-            UInt32 retry_count = UInt32.Parse(parameter.parameters.retry_count);
+            UInt32 retry_count = UInt32.Parse(request.parameters.retry_count);
             bool lastResult = api.SetRetryCount(retry_count);
 
             // レスポンスを実行
-            Xml.FeliCaCommand.Commands.FeliCaSetRetryCountResponseAction action = new FeliCaSetRetryCountResponseAction ();
+            Xml.FeliCaCommand.Commands.FeliCaSetRetryCountResponseAction response = new FeliCaSetRetryCountResponseAction ();
             if (lastResult)
             {
-                action.status = "true";
+                response.status = "true";
             }
             else
             {
-                action.status = "false";
+                response.status = "false";
             }
-            action.responses.retry_count = parameter.parameters.retry_count;
+            response.responses.retry_count = request.parameters.retry_count;
 
-            string result = Utils.Xml.SerializeToXml(typeof(Xml.FeliCaCommand.Commands.FeliCaSetRetryCountResponseAction), action);
+            string result = Utils.Xml.SerializeToXml(typeof(Xml.FeliCaCommand.Commands.FeliCaSetRetryCountResponseAction), response);
             result = Utils.Xml.RemoveXmlDeclaration(result);
             result = Utils.Xml.RemoveXmlScheme(result);
             return result + "\n";
