@@ -76,6 +76,39 @@ namespace FeliCaProxyService.Tests
         }
 
         [Fact]
+        public void PushTooLongForThePhoneIsRefused()
+        {
+            File.WriteAllText(service.CardFile, Phone);
+            // 2 + 185 parameter bytes and 6 of frame: one more than the 192 a push holds.
+            Assert.Equal("false", Client.Status(client.Call("mobile_felica_webto", "<url>" + new string('u', 185) + "</url>")));
+            Assert.Equal("false", Client.Status(client.Call("mobile_felica_execute_iappli", "<url>" + new string('u', 300) + "</url><adf>x=1</adf>")));
+            Assert.DoesNotContain("push", File.ReadAllText(service.CardFile));
+        }
+
+        [Fact]
+        public void FailedPhoneAndTagJobsCloseTheReader()
+        {
+            File.WriteAllText(service.CardFile, Phone);
+            using (Client other = new Client(service))
+            {
+                other.Authenticate();
+                other.Send("<felica_sdk_for_air><target>t</target><action function_name=\"mobile_felica_write\"><parameters><cpid>" + CPID + "</cpid><pin>x</pin><data>00</data></parameters></action></felica_sdk_for_air>");
+                Assert.Equal("", other.Receive());
+            }
+            Assert.Equal("false", Client.Value(client.Call("reader_writer_is_open"), "open_flag"));
+
+            File.WriteAllText(service.CardFile, Tag);
+            using (Client other = new Client(service))
+            {
+                other.Authenticate();
+                other.Send("<felica_sdk_for_air><target>t</target><action function_name=\"nfc_type3_tag_write\"><parameters>" + TagBlocks + "<service_code_list>0900</service_code_list><number_of_blocks>x</number_of_blocks><block_list>8001</block_list><block_data>" + new string('A', 32) + "</block_data><actual_block_data_size>16</actual_block_data_size></parameters></action></felica_sdk_for_air>");
+                Assert.Equal("", other.Receive());
+            }
+            Assert.Equal("false", Client.Value(client.Call("reader_writer_is_open"), "open_flag"));
+            Assert.Contains("block 0009 0 100401000D0000000000010000100033", File.ReadAllText(service.CardFile));
+        }
+
+        [Fact]
         public void TagReadGivesItsBlocksAndSize()
         {
             File.WriteAllText(service.CardFile, Tag);
@@ -106,6 +139,7 @@ namespace FeliCaProxyService.Tests
             File.WriteAllText(service.CardFile, Tag.Replace("200043", "200044"));
             XElement read = client.Call("nfc_type3_tag_read", TagBlocks + "<service_code_list>0B00</service_code_list><number_of_blocks>1</number_of_blocks><block_list>8001</block_list>");
             Assert.Equal("0,0,999005", Client.ErrorCode(read));
+            Assert.Equal("false", Client.Value(client.Call("reader_writer_is_open"), "open_flag"));
         }
     }
 }

@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using System.Xml.Linq;
 using Xunit;
@@ -26,6 +28,22 @@ namespace FeliCaProxyService.Tests
                 Assert.Equal("FeliCa RW Library Stand-in 1.0", Client.Value(client.Call("rw_get_version_information"), "version_information"));
                 Assert.Equal("100", Client.Value(client.Call("rw_get_version_number"), "version_number"));
                 Assert.StartsWith("FeliCa RW Library Stand-in", Client.Value(client.Call("rw_get_copyright_information"), "copyright_information"));
+            }
+        }
+
+        [Fact]
+        public void LibraryPutInPlaceLaterIsLoaded()
+        {
+            string bin = Directory.CreateDirectory(Path.Combine(service.WorkDirectory, "lib")).FullName;
+            string stubs = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "stubs", "bin");
+            File.Copy(Path.Combine(stubs, "libkernel32.so"), Path.Combine(bin, "libkernel32.so"));
+            using (ServiceFixture withoutLibrary = new ServiceFixture(bin))
+            using (Client client = new Client(withoutLibrary))
+            {
+                client.Authenticate();
+                Assert.Equal("0,0,999004", Client.ErrorCode(client.Call("get_version_information")));
+                File.Copy(Path.Combine(stubs, "felica.dll"), Path.Combine(bin, "felica.dll"));
+                Assert.Equal("FeliCa Library Stand-in 1.0", Client.Value(client.Call("get_version_information"), "version_information"));
             }
         }
 

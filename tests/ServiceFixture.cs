@@ -18,6 +18,12 @@ namespace FeliCaProxyService.Tests
         private readonly Process service;
 
         public ServiceFixture()
+            : this(null)
+        {
+        }
+
+        // libraryDirectory: where the service looks for felica.dll and libkernel32.so instead of stubs/bin.
+        internal ServiceFixture(string libraryDirectory)
         {
             string root = AppDomain.CurrentDomain.BaseDirectory;
             while (!Directory.Exists(Path.Combine(root, "stubs")))
@@ -43,7 +49,7 @@ namespace FeliCaProxyService.Tests
             ProcessStartInfo start = new ProcessStartInfo("mono-service",
                 string.Format("--no-daemon -l:\"{0}\" \"{1}\"", Path.Combine(WorkDirectory, "service.lock"), exe));
             start.UseShellExecute = false;
-            start.EnvironmentVariables["LD_LIBRARY_PATH"] = bin;
+            start.EnvironmentVariables["LD_LIBRARY_PATH"] = libraryDirectory ?? bin;
             start.EnvironmentVariables["MONO_IOMAP"] = "all";
             start.EnvironmentVariables["ALLUSERSPROFILE"] = profile;
             start.EnvironmentVariables["FELICA_CARD"] = CardFile;

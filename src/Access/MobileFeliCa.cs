@@ -55,47 +55,52 @@ namespace FeliCaProxyService.Access
             }
 
             bool result = false;
-            if (FromOpenToPolling())
+            try
             {
-                if (param is IAppliParameter)
+                if (FromOpenToPolling())
                 {
-                    result = Push(1, GeneratePushParameter((IAppliParameter)param));
+                    if (param is IAppliParameter)
+                    {
+                        result = Push(1, GeneratePushParameter((IAppliParameter)param));
+                    }
+                    else if (param is WebToParameter)
+                    {
+                        result = Push(2, GeneratePushParameter((WebToParameter)param));
+                    }
+                    else if (param is MailToParameter)
+                    {
+                        result = Push(3, GeneratePushParameter((MailToParameter)param));
+                    }
+                    else if (param is VibrationParameter)
+                    {
+                        result = Push(4, GeneratePushParameter((VibrationParameter)param));
+                    }
+                    else if (param is PopupParameter)
+                    {
+                        result = Push(5, GeneratePushParameter((PopupParameter)param));
+                    }
                 }
-                else if (param is WebToParameter)
-                {
-                    result = Push(2, GeneratePushParameter((WebToParameter)param));
-                }
-                else if (param is MailToParameter)
-                {
-                    result = Push(3, GeneratePushParameter((MailToParameter)param));
-                }
-                else if (param is VibrationParameter)
-                {
-                    result = Push(4, GeneratePushParameter((VibrationParameter)param));
-                }
-                else if (param is PopupParameter)
-                {
-                    result = Push(5, GeneratePushParameter((PopupParameter)param));
-                }
-            }
 
-            // システムコードを元に戻す
-            if (backupSystemCode != null)
-            {
-                Array.Copy(backupSystemCode, systemCode, systemCode.Length);
-            }
+                // システムコードを元に戻す
+                if (backupSystemCode != null)
+                {
+                    Array.Copy(backupSystemCode, systemCode, systemCode.Length);
+                }
 
-            if (result)
-            {
-                felicaError[0] = 0;
-                rwError[0] = 0;
+                if (result)
+                {
+                    felicaError[0] = 0;
+                    rwError[0] = 0;
+                }
+                else
+                {
+                    felica.GetLastErrorTypes(felicaError, rwError);
+                }
             }
-            else
+            finally
             {
-                felica.GetLastErrorTypes(felicaError, rwError);
+                Close();
             }
-
-            Close();
             return result;
         }
 
@@ -127,7 +132,7 @@ namespace FeliCaProxyService.Access
 
         private byte[] GeneratePushParameter(IAppliParameter param)
         {
-            byte[] work = new byte[appliParameterSize];
+            byte[] work = new byte[2 + param.Url.Length + 2 + param.Adf.Length];
             int pos = 0;
             string url = param.Url;
             string adf = param.Adf;
@@ -151,7 +156,7 @@ namespace FeliCaProxyService.Access
 
         private byte[] GeneratePushParameter(WebToParameter param)
         {
-            byte[] work = new byte[appliParameterSize];
+            byte[] work = new byte[2 + param.Url.Length];
             int pos = 0;
             string url = param.Url;
             ushort url_strlen = (ushort)url.Length;
@@ -168,7 +173,7 @@ namespace FeliCaProxyService.Access
 
         private byte[] GeneratePushParameter(MailToParameter param)
         {
-            byte[] work = new byte[appliParameterSize];
+            byte[] work = new byte[2 + param.To.Length + 2 + param.Cc.Length + 2 + param.Subject.Length + 2 + param.Body.Length + 2 + param.Popup.Length];
             int pos = 0;
             ushort str_len = 0;
             ASCIIEncoding encoding = new ASCIIEncoding();
@@ -227,7 +232,7 @@ namespace FeliCaProxyService.Access
 
         private byte[] GeneratePushParameter(VibrationParameter param)
         {
-            byte[] work = new byte[appliParameterSize];
+            byte[] work = new byte[2 + param.Popup.Length];
             int pos = 0;
             byte push_data = 0;
             ASCIIEncoding encoding = new ASCIIEncoding();
@@ -256,7 +261,7 @@ namespace FeliCaProxyService.Access
 
         private byte[] GeneratePushParameter(PopupParameter param)
         {
-            byte[] work = new byte[appliParameterSize];
+            byte[] work = new byte[param.Message.Length];
             int pos = 0;
             ASCIIEncoding encoding = new ASCIIEncoding();
 
@@ -277,7 +282,7 @@ namespace FeliCaProxyService.Access
             int paraSize = paraData.Length;
 
             //  コマンドバイト＋モードバイト＋パラメータサイズ＋パラメータデータ＋チェックサム
-            if (paraSize + 2 + 2 > appliParameterSize)
+            if (paraSize + 2 + 2 + 2 > appliParameterSize)
             {
                 return false;
             }
@@ -345,29 +350,34 @@ namespace FeliCaProxyService.Access
         public bool Write(string cpid, string pin, string writeData)
         {
             bool result = false;
-            if (FromOpenToPolling())
+            try
             {
-                int areaIndex = SearchCPID(cpid);
-                if (areaIndex >= 0 && ReleasePIN(areaIndex, pin))
+                if (FromOpenToPolling())
                 {
-                    if (WriteData(areaIndex, writeData))
+                    int areaIndex = SearchCPID(cpid);
+                    if (areaIndex >= 0 && ReleasePIN(areaIndex, pin))
                     {
-                        result = true;
+                        if (WriteData(areaIndex, writeData))
+                        {
+                            result = true;
+                        }
                     }
                 }
-            }
 
-            if (result)
-            {
-                felicaError[0] = 0;
-                rwError[0] = 0;
+                if (result)
+                {
+                    felicaError[0] = 0;
+                    rwError[0] = 0;
+                }
+                else
+                {
+                    felica.GetLastErrorTypes(felicaError, rwError);
+                }
             }
-            else
+            finally
             {
-                felica.GetLastErrorTypes(felicaError, rwError);
+                Close();
             }
-
-            Close();
             return result;
         }
 
@@ -377,29 +387,34 @@ namespace FeliCaProxyService.Access
             string readData = "";
 
             bool result = false;
-            if (FromOpenToPolling())
+            try
             {
-                int areaIndex = SearchCPID(cpid);
-                if (areaIndex >= 0 && ReleasePIN(areaIndex, pin))
+                if (FromOpenToPolling())
                 {
-                    if (ReadData(areaIndex, ref readData))
+                    int areaIndex = SearchCPID(cpid);
+                    if (areaIndex >= 0 && ReleasePIN(areaIndex, pin))
                     {
-                        result = true;
+                        if (ReadData(areaIndex, ref readData))
+                        {
+                            result = true;
+                        }
                     }
                 }
-            }
 
-            if (result)
-            {
-                felicaError[0] = 0;
-                rwError[0] = 0;
+                if (result)
+                {
+                    felicaError[0] = 0;
+                    rwError[0] = 0;
+                }
+                else
+                {
+                    felica.GetLastErrorTypes(felicaError, rwError);
+                }
             }
-            else
+            finally
             {
-                felica.GetLastErrorTypes(felicaError, rwError);
+                Close();
             }
-
-            Close();
             return readData;
         }
 

@@ -433,7 +433,7 @@ namespace FeliCaProxyService.Control
 			{
 				AsyncPollingThread.GetInstance().FeliCaFind -= new AsyncPollingThread.OnFeliCaFind(FeliCaCommand_FeliCaFind);
 
-				IsSetFindFeliCa = true;
+				IsSetFindFeliCa = false;
 
 				if (!AsyncPollingThread.GetInstance().IsExistAutoPollingThread())
 				{

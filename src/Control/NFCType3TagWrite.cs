@@ -30,90 +30,95 @@ namespace FeliCaProxyService.Control
             byte[] system_code = Utils.String.Hex2Bytes(request_action.parameters.system_code);
             byte time_slot = byte.Parse(request_action.parameters.time_slot);
             status = FromOpenToPolling(system_code, time_slot);
-            if (status == false)
+            try
             {
-                response_action.responses.error_code = string.Format("{0},{1},{2}", api.felicaError[0], api.rwError[0], "0");
-            }
-            else
-            {
-                /* step 2. retrieve the IDm of the NFC card */
-                byte[] IDm = api.CardIDm;
-                /* step 4. securely loads its memory data from the NFC card */
-                status = ReadBlock8000(IDm, service_code_list, ref block_data);
                 if (status == false)
                 {
                     response_action.responses.error_code = string.Format("{0},{1},{2}", api.felicaError[0], api.rwError[0], "0");
                 }
                 else
                 {
-                    /* step 5. over-write the existing memory data with the input data securely into memory space 8000 */
-                    if (CheckUserBlockCheckSum(block_data) == false)
-                    {
-                        throw new FeliCaProxyServiceException(999005, "nfc type3 tag illegal checksum.");
-                    }
-                    Utils.Byte.Copy(ref data_checksum, 0, block_data, 0, 16);
-                    data_checksum_loaded = true;
-
-                    // Write block (write only capacity user block)
-                    status = WriteUserBlock00(data_checksum, true, actual_block_data_size, IDm, service_code_list, status_1, status_2);
+                    /* step 2. retrieve the IDm of the NFC card */
+                    byte[] IDm = api.CardIDm;
+                    /* step 4. securely loads its memory data from the NFC card */
+                    status = ReadBlock8000(IDm, service_code_list, ref block_data);
                     if (status == false)
                     {
                         response_action.responses.error_code = string.Format("{0},{1},{2}", api.felicaError[0], api.rwError[0], "0");
                     }
                     else
                     {
-                        /* step 6. securely polling service to restored memory data */
-                        number_of_services = byte.Parse(request_action.parameters.number_of_services);
-                        service_code_list = Utils.String.Hex2Bytes(request_action.parameters.service_code_list);
-
-                        number_of_blocks = byte.Parse(request_action.parameters.number_of_blocks);
-                        byte[] block_list = Utils.String.Hex2Bytes(request_action.parameters.block_list);
-                        for (int i = 0; i < number_of_blocks; i++)
+                        /* step 5. over-write the existing memory data with the input data securely into memory space 8000 */
+                        if (CheckUserBlockCheckSum(block_data) == false)
                         {
-                            byte[] _block_list = Utils.String.Hex2Bytes(request_action.parameters.block_list, i * 4, 4);
-                            byte[] _block_data = new byte[16];
-                            Utils.Byte.Copy(ref _block_data, 0, Utils.String.Hex2Bytes(request_action.parameters.block_data), 16 * i, 16);
-
-                            status = api.RwWriteBlockWithoutEncryption(IDm, number_of_services, service_code_list, 1, _block_list, _block_data, status_1, status_2);
-
-                            if (status == false)
-                            {
-                                response_action.responses.error_code = string.Format("{0},{1},{2}", api.felicaError[0], api.rwError[0], "0");
-
-                                break;
-                            }
+                            throw new FeliCaProxyServiceException(999005, "nfc type3 tag illegal checksum.");
                         }
+                        Utils.Byte.Copy(ref data_checksum, 0, block_data, 0, 16);
+                        data_checksum_loaded = true;
 
-                        if (status)
+                        // Write block (write only capacity user block)
+                        status = WriteUserBlock00(data_checksum, true, actual_block_data_size, IDm, service_code_list, status_1, status_2);
+                        if (status == false)
                         {
-                            response_action.status = "true";
-
-                            response_action.responses.card_idm = Utils.Byte.Byte2String(api.CardIDm);
-                            response_action.responses.card_pmm = Utils.Byte.Byte2String(api.CardPMm);
-                            response_action.responses.status_flag = string.Format("{0},{1}", status_1[0], status_2[0]);
-                            response_action.responses.block_data = request_action.parameters.block_data;
+                            response_action.responses.error_code = string.Format("{0},{1},{2}", api.felicaError[0], api.rwError[0], "0");
                         }
                         else
                         {
-                            response_action.status = "false";
+                            /* step 6. securely polling service to restored memory data */
+                            number_of_services = byte.Parse(request_action.parameters.number_of_services);
+                            service_code_list = Utils.String.Hex2Bytes(request_action.parameters.service_code_list);
 
-                            response_action.responses.error_code = string.Format("{0},{1},{2}", api.felicaError[0], api.rwError[0], "0");
+                            number_of_blocks = byte.Parse(request_action.parameters.number_of_blocks);
+                            byte[] block_list = Utils.String.Hex2Bytes(request_action.parameters.block_list);
+                            for (int i = 0; i < number_of_blocks; i++)
+                            {
+                                byte[] _block_list = Utils.String.Hex2Bytes(request_action.parameters.block_list, i * 4, 4);
+                                byte[] _block_data = new byte[16];
+                                Utils.Byte.Copy(ref _block_data, 0, Utils.String.Hex2Bytes(request_action.parameters.block_data), 16 * i, 16);
+
+                                status = api.RwWriteBlockWithoutEncryption(IDm, number_of_services, service_code_list, 1, _block_list, _block_data, status_1, status_2);
+
+                                if (status == false)
+                                {
+                                    response_action.responses.error_code = string.Format("{0},{1},{2}", api.felicaError[0], api.rwError[0], "0");
+
+                                    break;
+                                }
+                            }
+
+                            if (status)
+                            {
+                                response_action.status = "true";
+
+                                response_action.responses.card_idm = Utils.Byte.Byte2String(api.CardIDm);
+                                response_action.responses.card_pmm = Utils.Byte.Byte2String(api.CardPMm);
+                                response_action.responses.status_flag = string.Format("{0},{1}", status_1[0], status_2[0]);
+                                response_action.responses.block_data = request_action.parameters.block_data;
+                            }
+                            else
+                            {
+                                response_action.status = "false";
+
+                                response_action.responses.error_code = string.Format("{0},{1},{2}", api.felicaError[0], api.rwError[0], "0");
+                            }
+                            response_action.responses.system_code = request_action.parameters.system_code;
+                            response_action.responses.time_slot = request_action.parameters.time_slot;
+                            response_action.responses.number_of_services = request_action.parameters.number_of_services;
+                            response_action.responses.service_code_list = request_action.parameters.service_code_list;
+                            response_action.responses.number_of_blocks = request_action.parameters.number_of_blocks;
+                            response_action.responses.block_list = request_action.parameters.block_list;
                         }
-                        response_action.responses.system_code = request_action.parameters.system_code;
-                        response_action.responses.time_slot = request_action.parameters.time_slot;
-                        response_action.responses.number_of_services = request_action.parameters.number_of_services;
-                        response_action.responses.service_code_list = request_action.parameters.service_code_list;
-                        response_action.responses.number_of_blocks = request_action.parameters.number_of_blocks;
-                        response_action.responses.block_list = request_action.parameters.block_list;
                     }
                 }
             }
-
-            if (data_checksum_loaded)
+            finally
             {
-                WriteUserBlock00(data_checksum, false, actual_block_data_size, api.CardIDm, service_code_list, status_1, status_2);
+                if (data_checksum_loaded)
+                {
+                    WriteUserBlock00(data_checksum, false, actual_block_data_size, api.CardIDm, service_code_list, status_1, status_2);
+                }
+                CloseRw();
             }
-            CloseRw();
 
             string responseString = Utils.Xml.SerializeToXml(typeof(NFCType3TagWriteResponseAction), response_action);
             // normal method not use

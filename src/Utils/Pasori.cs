@@ -33,6 +33,7 @@ namespace FeliCaProxyService.Utils
         {
         }
 
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         static public Pasori GetInstance()
         {
             if (myInstance == null)
@@ -42,6 +43,7 @@ namespace FeliCaProxyService.Utils
             return myInstance;
         }
 
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         static public void ReleaseInstance()
         {
             if (myInstance != null)

@@ -35,6 +35,7 @@ namespace FeliCaProxyService.Utils
 
         // シングルトン用のInstance
         private static TransactionLock myInstance = null;
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         public static TransactionLock GetInstance()
         {
             if (myInstance == null)
@@ -43,6 +44,7 @@ namespace FeliCaProxyService.Utils
             }
             return myInstance;
         }
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         public static void ReleaseInstance()
         {
             if (myInstance != null)
@@ -59,7 +61,7 @@ namespace FeliCaProxyService.Utils
                 if (mutex.WaitOne(lockMsec * 1000, false))
                 {
                     //ロック確保完了
-                    lock (this.owner)
+                    lock (this)
                     {
                         this.owner = owner;
                         this.lockTimeout = lockMsec;
@@ -83,7 +85,7 @@ namespace FeliCaProxyService.Utils
         // アンロック
         public bool Unlock(string owner)
         {
-            lock (this.owner)
+            lock (this)
             {
                 if (this.owner == owner)
                 {
@@ -100,7 +102,7 @@ namespace FeliCaProxyService.Utils
         // アンロックタイムアウト
         public bool IsUnlockTimeout(string owner)
         {
-            lock (this.owner)
+            lock (this)
             {
                 if (this.owner == owner)
                 {
@@ -117,7 +119,7 @@ namespace FeliCaProxyService.Utils
         // 排他対象なし
         public bool IsExistLockOtherThread(string owner)
         {
-            lock (this.owner)
+            lock (this)
             {
                 if (this.owner.Length == 0)
                 {

@@ -3684,14 +3684,18 @@ namespace FeliCaProxyService.Access.SDKforFeliCa
         /// GetInstance
         /// </summary>
         /// <returns>FeliCaApi</returns>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         public static FeliCaApi GetInstance()
         {
             if (myInstance == null)
             {
-                myInstance = new FeliCaApi();
+                FeliCaApi instance = new FeliCaApi();
 
-                myInstance.LoadLibrary();
-                myInstance.InitializeLibrary();
+                if (instance.LoadLibrary() && instance.InitializeLibrary())
+                {
+                    myInstance = instance;
+                }
+                return instance;
             }
             return myInstance;
         }
@@ -3699,6 +3703,7 @@ namespace FeliCaProxyService.Access.SDKforFeliCa
         /// <summary>
         /// ReleaseInstance
         /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         public static void ReleaseInstance()
         {
             if (myInstance != null)
